@@ -343,7 +343,7 @@ public class CPacketHandler
 		CreateGameController.Instance.waitOpponent = false;
 	}
 	public void ProcessCancelPlay (CPacket Packet){
-		CGlobal.ClientStage = CClientStage.LOBBY;
+		CGlobal.ClientStage = CCommon.CS_LOBBY;
 		CGui.Instance.ShowLobby();
 	}
 	public void ProcessRecentGames(CPacket Packet) {
@@ -740,7 +740,7 @@ public class CPacketHandler
 	public void ProcessGameClientLeft (CPacket Packet){
 		int clientId = Packet.ReadIntAt(0);
 		if (CGlobal.GameLogic.IsViewer && clientId == CLobby.Instance.Me.ClientId) {
-			CGlobal.ClientStage = CClientStage.LOBBY;
+			CGlobal.ClientStage = CCommon.CS_LOBBY;
 			CGui.Instance.ShowLobby();
 			CGlobal.GameLogic.Destroy();
 			CGlobal.GameLogic = null;
@@ -751,7 +751,7 @@ public class CPacketHandler
 			return;
 		}
 		if (c == CGlobal.GameLogic.Me) {
-			CGlobal.ClientStage = CClientStage.LOBBY;
+			CGlobal.ClientStage = CCommon.CS_LOBBY;
 			CGui.Instance.ShowLobby();
 			CGlobal.GameLogic.Destroy ();
 			CGlobal.GameLogic = null;
@@ -791,7 +791,7 @@ public class CPacketHandler
 			return;
 		}
 
-		CGlobal.ClientStage = CClientStage.GAME;
+		CGlobal.ClientStage = CCommon.CS_IN_GAME;
 		CGlobal.GameLogic = CreateLogic(appId);
 		CGlobal.GameLogic.Create (appId, gameMode, gold, chickenBet, numChicken);
 		CGlobal.GameLogic.GameId = gameId;
@@ -805,7 +805,7 @@ public class CPacketHandler
 	}
 
 	CGameLogic CreateLogic (int AppId) {
-		if (AppId == AppIds.CARO) {
+		if (AppId == CCommon.APP_CARO) {
 				return new CCaroGame ();
 		}
 		
@@ -816,7 +816,7 @@ public class CPacketHandler
 		
 		int errId = Packet.ReadIntAt(0);
 		switch(errId) {
-		case CErrorType.ErrBalanceNotEnough:
+		case CCommon.ERROR_NOT_ENOUGH_BET_MONEY:
 			string alertText;
 			double gold = Packet.ReadDouble();
 			if(CLobby.Instance.Me.ReceiveGift == 0){
@@ -826,25 +826,25 @@ public class CPacketHandler
 			}
 			CGui.Instance.ShowPopupOk(alertText);
 			break;
-		case CErrorType.ErrPasswordNotValid:
+		case CCommon.ERROR_WRONG_PASSWOR:
 			 alertText = "Bạn nhập sai mật khẩu";
 			CGui.Instance.ShowPopupOk(alertText);
 			break;
-		case CErrorType.ErrTableFull:
+		case CCommon.ERROR_TABLE_IS_FULL:
 			 alertText = "Bàn chơi đã đầy";
 			CGui.Instance.ShowPopupOk(alertText);
 			break;
-		case CErrorType.ErrNoTableEmpty:
+		case CCommon.ERROR_TABLE_NOT_FOUND:
 			 alertText = "Bàn chơi đã đầy hoặc bạn không đủ Xu để vào bàn chơi nào.";
 			CGui.Instance.ShowPopupOk(alertText);
 			break;
-		case CErrorType.ErrFriendFull:
+		case CCommon.ERROR_FRIEND_LIST_FULL:
 			CGui.Instance.ShowPopupOk("Danh sách bạn bè đã đầy. Bạn không thể kết bạn thêm.");
 			break;
-		case CErrorType.ErrCharacterNotValid:
+		case CCommon.ERROR_ADD_MYSELF:
 			CGui.Instance.ShowPopupOk("Bạn không được phép kết bạn với chính mình.");
 			break;
-		case CErrorType.ErrFriendNotValid:
+		case CCommon.ERROR_FRIEND_EXIST:
 			CGui.Instance.ShowPopupOk("Người bạn muốn kết bạn đã có trong danh sách bạn bè.");
 			break;
 		case CErrorType.ErrTableNotReady:
@@ -1059,7 +1059,7 @@ public class CPacketHandler
 				
 				CLobby.Instance.Me.Avatar = avatar;
 			}
-			CGlobal.ClientStage = CClientStage.LOBBY;
+			CGlobal.ClientStage = CCommon.CS_LOBBY;
 			if (!CGlobal.IsTournament) {
 				CGui.Instance.ShowMain();
 				
@@ -1071,7 +1071,7 @@ public class CPacketHandler
 			break;
 		case CLoginResultCode.ErrDuplicateLogin:
 			CGlobal.IsFirstLogin = true;
-			CGlobal.ClientStage = CClientStage.LOGIN;
+			CGlobal.ClientStage = CCommon.CS_BEFORE_LOGIN;
 			CSocket.Instance.Close ();
 			CGui.Instance.ShowLogin();
 			CGui.Instance.ShowPopupOk("Tài khoản này đang chơi game\nKiểm tra và thử lại");
@@ -1278,20 +1278,20 @@ public class CPacketHandler
 	public void RequestChannelInfo () {
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.ChannelInfo);
-		Packet.WriteInt(CGlobal.AppId);
+		Packet.WriteInt(CCommon.APP_CARO);
 		
 		CSocket.Instance.Send(Packet);
 	}
 	public void RequestUserDetailInfo() {
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.UserDetailInfo);
-		Packet.WriteInt(CGlobal.AppId);
+		Packet.WriteInt(CCommon.APP_CARO);
 		CSocket.Instance.Send(Packet);
 	}
 	public void RequestRecentGames() {
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.RecentGames);
-		Packet.WriteInt(CGlobal.AppId);
+		Packet.WriteInt(CCommon.APP_CARO);
 		CSocket.Instance.Send(Packet);
 	}
 	public void RequestCancelPlay() {

@@ -196,7 +196,7 @@ public sealed class CSocket
         {
             IsConnectFail = false;
             CGlobal.IsFirstLogin = true;
-            CGlobal.ClientStage = CGlobal.CS_NONE;
+            CGlobal.ClientStage = CCommon.CS_BEFORE_LOGIN;
             Close();
 			CGui.Instance.ShowPopupOk("Cannot connect to server.");
         }
@@ -205,7 +205,7 @@ public sealed class CSocket
         {
             IsNoConnect = false;
             CGlobal.IsFirstLogin = true;
-            CGlobal.ClientStage = CGlobal.CS_NONE;
+            CGlobal.ClientStage = CCommon.CS_BEFORE_LOGIN;
             Close();
         }
 

@@ -145,7 +145,7 @@ public class GamePlayController : MonoBehaviour
     public void OnButtonBack()
     {
         SoundController.instance.PlaySoundClick();
-        CGui.Instance.ShowPopupConfirm("Quit game", "Are you sure?", STATUS_CONFIRM.QUIT_GAME);
+        CGui.Instance.ShowPopupConfirm("Quit game", "Are you sure?", CCommon.YN_QUIT_GAME);
     }
 
     public void OnButtonSetting()

@@ -25,10 +25,10 @@ public class LoginController : MonoBehaviour
         // string for a missing key, so a first launch takes the stealth login with empty values.
         if(UserName != string.Empty && UserName.Length > 0 && Password != string.Empty && Password.Length > 0)
         {
-            CSocket.Instance.StartSocket( LOGIN_TYPE.LOGIN_TRADITIONAL, UserName, Password, string.Empty,true);
+            CSocket.Instance.StartSocket( CSocket.CT_LOGIN, UserName, Password, string.Empty,true);
         } else
         {
-            CSocket.Instance.StartSocket( LOGIN_TYPE.LOGIN_STEALTH, string.Empty, string.Empty, string.Empty,true);
+            CSocket.Instance.StartSocket( CSocket.CT_AUTO_REGISTER, string.Empty, string.Empty, string.Empty,true);
         }
 
        

@@ -105,7 +105,7 @@ public class MainController : MonoBehaviour
     public void OnButtonBack()
     {
         SoundController.instance.PlaySoundClick();
-        CGui.Instance.ShowPopupConfirm("Logout", "Are you sure?", STATUS_CONFIRM.LOGOUT);
+        CGui.Instance.ShowPopupConfirm("Logout", "Are you sure?", CCommon.YN_EXIT);
     }
 
     public void OnButtonSetting()
