@@ -38,7 +38,7 @@ namespace Facebook.Unity
             {
                 var result = AnswerPaid
                     ? new PayResult { RawResult = "{\"status\":\"completed\",\"product\":\"" + product + "\",\"quantity\":" + quantity + "}" }
-                    : new PayResult { Cancelled = true, RawResult = "{\"error_code\":1383010,\"error_message\":\"User canceled the order.\",\"product\":\"" + product + "\"}" };
+                    : new PayResult { Cancelled = true, RawResult = "{\"cancelled\":true,\"product\":\"" + product + "\"}" };
                 if (callback != null) callback(result);
             }
         }
@@ -48,16 +48,17 @@ namespace Facebook.Unity
 namespace Facebook.Unity.Example
 {
     /// <summary>
-    /// A menu drawn by OnGUI. The start types into its fields and presses its buttons by label
-    /// (Type, Press); the last result is kept in LastResponse.
+    /// A menu drawn by OnGUI. The start types into its field (Type) and presses its buttons by
+    /// label (Press); the last result is kept in LastResponse.
     /// </summary>
     public abstract class MenuBase : MonoBehaviour
     {
-        readonly Dictionary<string, string> typed = new Dictionary<string, string>();
+        string typed;
         readonly HashSet<string> pressed = new HashSet<string>();
         public string LastResponse = string.Empty;
 
-        public void Type(string label, string text) { typed[label] = text; }
+        /// <summary>The next text field drawn takes this text.</summary>
+        public void Type(string text) { typed = text; }
         public void Press(string label) { pressed.Add(label); }
 
         protected abstract void GetGui();
@@ -66,10 +67,9 @@ namespace Facebook.Unity.Example
 
         protected bool LabelAndTextField(string label, ref string text)
         {
-            string t;
-            if (!typed.TryGetValue(label, out t)) return false;
-            typed.Remove(label);
-            text = t;
+            if (typed == null) return false;
+            text = typed;
+            typed = null;
             return true;
         }
 
