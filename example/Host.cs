@@ -191,13 +191,14 @@ public class Host
         foreach (Transform child in go.transform) Walk(child.gameObject, path + "/" + child.name, list);
     }
 
-    /// <summary>Active, and not shrunk to nothing by a closed popup's scale.</summary>
+    /// <summary>Active, not shrunk to nothing by a closed popup's scale, and not slid off the screen.</summary>
     public static bool Visible(GameObject go)
     {
         if (go == null || !go.activeInHierarchy) return false;
         for (Transform t = go.transform; t != null; t = t.parent)
             if (t.localScale.x == 0 || t.localScale.y == 0) return false;
-        return true;
+        Vector3 p = go.transform.position;
+        return Math.Abs(p.x) < 858 && Math.Abs(p.y) < 1137;
     }
 
     /// <summary>The screens and popups on show, with their visible texts and input fields.</summary>

@@ -143,10 +143,10 @@ public static class Scene
         GameObject message = Screen(screens, "ScreenMessage");
         foreach (string part in new[] { "Trai", "Phai", "Tren", "Duoi" }) Go(part, message);
         MessageController msg = message.AddComponent<MessageController>();
-        msg.Board = Go("Board", message);
+        msg.Board = Go("Board", message.transform.Find("Trai").gameObject);
         GameObject emotion = Go("Emotion", msg.Board);
         msg.ContentMessage = Go("Content", Go("ListText", msg.Board));
-        msg.Chat = Go("Chat", message);
+        msg.Chat = Go("Chat", message.transform.Find("Duoi").gameObject);
         msg.TfChat = Go("InputChat", msg.Chat).AddComponent<InputField>();
         msg.SampleChat = ChatRow("SampleMessage", true);
         EmotionController ec = canvas.AddComponent<EmotionController>();

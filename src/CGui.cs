@@ -23,6 +23,7 @@ public class CGui : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
+        CSocket.Instance.ProcessQueue();
 	}
     void Awake()
     {

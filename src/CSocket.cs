@@ -91,7 +91,14 @@ public sealed class CSocket
 
         try
         {
-            Socket = new TcpClient("gs.game-server.example", 2310);
+            // The tournament pair when IsTournament, else the server's; CARO_SERVER ("host" or
+            // "host:port") points it elsewhere, such as a server on this machine.
+            string Address = CGlobal.IsTournament ? CCommon.TOURNAMENT_ADDRESS : CCommon.SERVER_ADDRESS;
+            int Port = CGlobal.IsTournament ? CCommon.TOURNAMENT_PORT : CCommon.SERVER_PORT;
+            string[] Setting = (Environment.GetEnvironmentVariable("CARO_SERVER") ?? string.Empty).Split(':');
+            if (Setting[0] != string.Empty) Address = Setting[0];
+            if (Setting.Length > 1) Port = int.Parse(Setting[1]);
+            Socket = new TcpClient(Address, Port);
             Socket.ReceiveBufferSize = 4096;
 
             // The read starts before OnConnect runs, so data may be queued before the login
@@ -141,7 +148,7 @@ public sealed class CSocket
 
     public void AddPacketQueue(CPacket Packet)
     {
-        PacketList.Add(Packet);
+        lock (PacketList) PacketList.Add(Packet);
     }
 
 
@@ -219,8 +226,8 @@ public sealed class CSocket
 
         }
 
-        // The list is also filled from the receive callback with no lock, so the read and the
-        // removal can race with Add.
+        // The list is also filled from the receive callback, so both sides take its lock.
+        lock (PacketList)
         if (PacketList.Count > 0)
         {
             CPacket Packet = PacketList[0];
@@ -231,7 +238,7 @@ public sealed class CSocket
 
     public void ClearPacketList()
     {
-        PacketList.Clear();
+        lock (PacketList) PacketList.Clear();
     }
 
 
