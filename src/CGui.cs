@@ -295,6 +295,11 @@ public class CGui : MonoBehaviour
         HideAll();
         Screens.transform.Find("ScreenGame").gameObject.SetActive(true);
         Screens.transform.Find("ScreenGame").GetComponent<EffectScreen>().Show();
+        // A match is always the online 11x11, five-in-a-row board, even after an offline game.
+        BoardController.instance.isModeOnline = true;
+        BoardController.instance.cellNumber = 11;
+        BoardController.instance.numberToWin = 5;
+        BoardController.instance.ShowBoard();
 
         GamePlayController.Instance.Show();
         // The game data and board are reset after the screen is shown, so each match starts from a
@@ -322,6 +327,10 @@ public class CGui : MonoBehaviour
         SoundController.instance.PlaySoundNotification();
 		Debug.Log("he");
         MessageController.instance.CreateMessageChat(ClientName + ": ", Message);
+        if (LobbyController.Instance != null)
+        {
+            LobbyController.Instance.CreateLobbyMessage(ClientName + ": ", Message);
+        }
     }
 
     /// <summary>

@@ -316,9 +316,8 @@ public class CPacketHandler
 				QuestController.instance.ListNoCheck.Add(q);
 				
 			}
-			
-			QuestController.instance.CreateListQuest(QuestController.instance.isCheck);
 		}
+		QuestController.instance.CreateListQuest(QuestController.instance.isCheck);
 	}
 	public void ProcessOpponentInfo(CPacket Packet){
 		int n = Packet.ReadIntAt (0);
@@ -339,7 +338,7 @@ public class CPacketHandler
 		Debug.Log("ava bot id = "+avatarId);
 		SoundController.instance.DestroySoundAt("Find");
 		SoundController.instance.PlaySoundTing();
-		CreateGameController.Instance.clients[1].GetComponent<ClientController>().UpdateInfo1(avatarId,expnext,realname,countryCode,avatar);
+		CreateGameController.Instance.clients[1].GetComponent<ClientController>().UpdateInfo1(avatarId,titleId,realname,countryCode,avatar);
 		CreateGameController.Instance.waitOpponent = false;
 	}
 	public void ProcessCancelPlay (CPacket Packet){
@@ -363,7 +362,7 @@ public class CPacketHandler
 			int win = Packet.ReadInt();
 			string time = Packet.ReadString(30);
 			double gold = Packet.ReadDouble();
-			ScreenProfileController.instance.UpdateItemRecent(ScreenProfileController.instance.ListRecents.transform.Find("item"+i).gameObject,appid,time,CCommon.MoneyFormat(gold));
+			ScreenProfileController.instance.UpdateItemRecent(ScreenProfileController.instance.ListRecents.transform.Find("item"+i).gameObject,win,username,CCommon.MoneyFormat(gold));
 		}
 	}
 	public void ProcessUserDetailInfo (CPacket Packet){
@@ -950,6 +949,10 @@ public class CPacketHandler
 			case 0:
 				PlayerPrefs.SetString("UserName",UserName);
 				PlayerPrefs.SetString("Password",Password);
+				// A later reconnect (Retry) logs this account in instead of registering anew.
+				CSocket.Instance.ConnectType = CSocket.CT_LOGIN;
+				CSocket.Instance.UserName = UserName;
+				CSocket.Instance.Password = Password;
 
 				Instance.RequestLogin(UserName,Password);
 				break;

@@ -92,16 +92,14 @@ public class ChatController : MonoBehaviour {
         go.transform.Find("Name").GetComponentInChildren<Text>().text = nameClient;
         // Message rows sit 6 units higher than notification rows.
         go.transform.localPosition = new Vector3(0, 6 - heightNextMessage, 0);
-        string pre = message;
-        string id = message;
-        // An emote is "#Emo" followed by exactly two characters, which are parsed as the sprite
-        // index ("#Emo07" gives 7). Non-digits make int.Parse throw, and an index not in Emotions
-        // throws too.
-        if (message.Length >= 2 && pre.Remove(message.Length - 2, 2) == "#Emo")
+        // An emote is "#Emo" followed by two digits that index Emotions ("#Emo07" gives 7); any
+        // other line is shown as text.
+        int emoIndex;
+        if (MessageController.TryGetEmotionIndex(message, out emoIndex))
         {
             go.name = "emo";
             go.transform.Find("Image").gameObject.SetActive(true);
-            go.transform.Find("Image").GetComponent<Image>().sprite = EmotionController.instance.Emotions[int.Parse(id.Remove(0, id.Length - 2))];
+            go.transform.Find("Image").GetComponent<Image>().sprite = EmotionController.instance.Emotions[emoIndex];
             go.transform.Find("Image").transform.localPosition = new Vector3(go.transform.Find("Name").GetComponentInChildren<Text>().preferredWidth, -5, 0);
             // Emote rows use a fixed height of 27, whatever size the text would have.
             Content.GetComponent<RectTransform>().sizeDelta += new Vector2(0, 27);
@@ -131,13 +129,12 @@ public class ChatController : MonoBehaviour {
     {
         Zoom1s(chatClient, phanBietClient);
         chatClient.SetActive(true);
-        string Code = message;
-        string Id = message;
-        if (message.Length >= 2 && Code.Remove(message.Length - 2, 2) == "#Emo")
+        int emoIndex;
+        if (MessageController.TryGetEmotionIndex(message, out emoIndex))
         {
             chatClient.transform.Find("TextContent").gameObject.SetActive(false);
             chatClient.transform.Find("Image").gameObject.SetActive(true);
-            chatClient.transform.Find("Image").GetComponent<Image>().sprite = EmotionController.instance.Emotions[int.Parse(Id.Remove(0, Id.Length - 2))];
+            chatClient.transform.Find("Image").GetComponent<Image>().sprite = EmotionController.instance.Emotions[emoIndex];
         }
         else
         {

@@ -175,7 +175,7 @@ public class MessageController : MonoBehaviour
     /// example "#Emo07" gives 7. Removing the last two characters and comparing with "#Emo" means
     /// only six-character strings can match.
     /// </summary>
-    private static bool TryGetEmotionIndex(string message, out int index)
+    public static bool TryGetEmotionIndex(string message, out int index)
     {
         index = -1;
         if (message == null || message.Length <= 4 || message.Remove(message.Length - 2, 2) != "#Emo") return false;

@@ -125,11 +125,7 @@ public class PopupChatlogController : MonoBehaviour
         return index >= 0 && index < ((System.Collections.ICollection)EmotionController.instance.Emotions).Count;
     }
 
-    /// <summary>
-    /// Hides this popup on every incoming message before adding the row.
-    /// </summary>
     public void CreateGameMessage(string nameClient, string message) {
-        gameObject.GetComponent<EffectPopup>().Hide();
         GameObject g = Instantiate(SampleChat);
         g.transform.SetParent(Content.transform);
         g.name = "chat";

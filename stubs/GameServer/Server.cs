@@ -42,7 +42,10 @@ public class Server
     static readonly string[] Countries = { "VN", "US", "GB", "JP", "KR", "TH", "FR", "DE" };
     static readonly string[] Titles = { "Newbie", "Apprentice", "Player", "Skilled", "Expert", "Veteran", "Master", "Grandmaster", "Legend", "Champion" };
     public const int TurnTime = 15;
-    public const int WaitTime = 8;
+    /// <summary>Seconds a player waits for another before the bot takes the seat.</summary>
+    public int WaitTime = 8;
+    /// <summary>Seconds the bot takes to move.</summary>
+    public double BotDelay = 0.8;
     const int BotBase = 1000000;
 
     class Channel
@@ -442,7 +445,7 @@ public class Server
     {
         t.Turn = chair;
         t.TurnStarted = DateTime.UtcNow;
-        t.BotMoveAt = DateTime.UtcNow.AddSeconds(0.8);
+        t.BotMoveAt = DateTime.UtcNow.AddSeconds(BotDelay);
         Broadcast(t, CCommon.MT_CARO_SET_TURN, p => { p.WriteInt(t.Seats[chair].Id); p.WriteInt(TurnTime); });
     }
 

@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+public class MatchTests : OnlineTest
+{
+    [Fact]
+    public void MatchWithTheBotIsPlayedToFiveThenRematchedAndQuitWithEarnings()
+    {
+        StartMatchWithBot();
+        Assert.Contains("Name: Bot", Host.Show());
+        Assert.Equal(11, BoardController.cell);
+        Assert.Equal(5, BoardController.toWin);
+        Assert.True(Find("Icon/TimeO").activeSelf);
+
+        PlayToTheEnd();
+        Assert.Contains("Rematch(", ShowsWithin("TextStatus: "));
+        string shown = Host.Show();
+        Assert.True(Host.Board().Contains("OOOOO") || Host.Board().Contains("XXXXX") || shown.Contains("Draw"), Host.Board() + shown);
+        Assert.Contains("TextAddExp: Exp + ", shown);
+
+        Do("tap PopupEndgame OnButtonRematch");
+        Assert.True(Host.WaitUntil(() => Host.Show().Split("Start new game").Length == 3, 30));
+        Assert.True(Host.Board().Replace("\n", "").Replace(".", "").Length <= 1);
+        Do("tap ScreenGame OnButtonBack", "wait 0.5");
+        Do("tap PopupConfirm OnButtonYes");
+        shown = ShowsWithin("popup PopupUpdateEarning");
+        Assert.Contains("screen ScreenLobby", shown);
+        Assert.Contains("Rank: #1", ShowsWithin("Rank: #1"));
+        Do("tap PopupUpdateEarning ShowRank");
+        Assert.Contains("screen ScreenRanking", ShowsWithin("screen ScreenRanking"));
+        Assert.Null(UnityEngine.Debug.LastException);
+    }
+}
