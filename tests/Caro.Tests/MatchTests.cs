@@ -15,7 +15,8 @@ public class MatchTests : OnlineTest
         PlayToTheEnd();
         Assert.Contains("Rematch(", ShowsWithin("TextStatus: "));
         string shown = Host.Show();
-        Assert.True(Host.Board().Contains("OOOOO") || Host.Board().Contains("XXXXX") || shown.Contains("Draw"), Host.Board() + shown);
+        int onLine = System.Linq.Enumerable.Count(Host.Board(), char.IsUpper);
+        Assert.True(onLine == 5 || shown.Contains("TextStatus: Draw!"), Host.Board() + shown);
         Assert.Contains("TextAddExp: Exp + ", shown);
 
         Do("tap PopupEndgame OnButtonRematch");
