@@ -72,6 +72,7 @@ public static class Scene
         mc.IconNotificationChat = Go("IconNotificationChat", main, false);
         mc.MailCount = Txt(mc.IconNotificationChat, "MailCount");
         mc.IconNotificationFreeXu = Go("IconNotificationFreeXu", main, false);
+        Txt(mc.IconNotificationFreeXu, "Text", "free spin");
         Go("Bar", main).AddComponent<BarController>();
 
         GameObject lobby = Screen(screens, "ScreenLobby");
@@ -134,7 +135,7 @@ public static class Scene
         rc.Country = Go("Country", ranking, false);
         rc.CountryRank = Go("Content", rc.Country);
         rc.SampleRank = Sample("ItemRank");
-        Go("ImageKhung", rc.SampleRank, false);
+        Txt(Go("ImageKhung", rc.SampleRank, false), "Text", "(you)");
         Img(rc.SampleRank, "ImageCountry");
         Txt(rc.SampleRank, "TextSTT");
         Txt(rc.SampleRank, "TextName");
@@ -191,7 +192,7 @@ public static class Scene
         qc.DauTron = Sample("Dot");
         qc.SampleQuest = Sample("Quest");
         Go("ImageSang", qc.SampleQuest);
-        Go("ImageToi", qc.SampleQuest, false);
+        Txt(Go("ImageToi", qc.SampleQuest, false), "Text", "done");
         foreach (string t in new[] { "TextTitle", "TextContent", "TextProgress", "TextStar" }) Txt(qc.SampleQuest, t);
 
         GameObject create = Go("ScreenCreateGame", screens, false);

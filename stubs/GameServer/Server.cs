@@ -106,9 +106,9 @@ public class Server
     {
         this.accountsFile = accountsFile;
         accounts = File.Exists(accountsFile) ? JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(accountsFile)) : new List<Account>();
-        string[] names = { "Beginner", "Amateur", "Pro", "Master" };
-        double[] bets = { 100, 500, 2000, 10000 };
-        int[] levels = { 1, 1, 5, 10 };
+        string[] names = { "Beginner", "Amateur", "High roller", "Master" };
+        double[] bets = { 100, 500, 20000, 2000 };
+        int[] levels = { 1, 1, 1, 5 };
         for (int i = 0; i < names.Length; i++)
             channels.Add(new Channel { Id = i + 1, Name = names[i], Bet = bets[i], MinToPlay = bets[i], LevelUnlock = levels[i] });
         listener = new TcpListener(IPAddress.Loopback, port);

@@ -1,0 +1,189 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class OnlineJobsTests : OnlineTest
+{
+    [Fact]
+    public void LostConnectionRetryLogsTheSameAccountInAndResumesTheMatch()
+    {
+        StartMatchWithBot();
+        Do("cell 5 5");
+        Host.WaitUntil(() => Host.Board().Contains("x") && BoardController.instance.CanTouch, 30);
+        string board = Host.Board();
+
+        Server.Command("drop Guest1");
+        ShowsWithin("Lost connection");
+        Do("tap PopupRetry OnButtonRetry");
+        Assert.True(Host.WaitUntil(() => Host.Show().StartsWith("screen ScreenGame") && !Host.Show().Contains("PopupRetry") && Host.Board() == board && BoardController.instance.CanTouch, 30));
+        Assert.Contains("Name: Guest1", Host.Show());
+        Assert.Equal("no account Guest2", Server.Command("drop Guest2"));
+        Do("cell 0 10");
+        Assert.True(Host.WaitUntil(() => Host.Board().Count(c => c == 'o') == 2, 30));
+    }
+
+    [Fact]
+    public void MainMenuBadgesLobbyChatAndLogoutThroughTheConfirmPopup()
+    {
+        Login();
+        Assert.Contains("IconNotificationFreeXu/Text: free spin", Host.Show());
+        Do("tap ScreenMain OnButtonPlay", "wait 1", "type InputChat   ", "tap ScreenLobby OnButtonSendChat", "type InputChat hello lobby", "tap ScreenLobby OnButtonSendChat");
+        Assert.Contains("Name: Guest1: ; TextContent: hello lobby", ShowsWithin("hello lobby"));
+        Assert.Single(Find("ScreenLobby/Chat/Content").transform.Cast<Transform>());
+
+        Do("tap ScreenLobby OnButtonBack", "wait 0.5");
+        Assert.Contains("MailCount: 1", Host.Show());
+        Do("tap ScreenMain OnButtonBack", "wait 0.5");
+        Assert.Contains("TextTitle: Logout", Host.Show());
+        Do("tap PopupConfirm OnButtonYes", "wait 0.5");
+        Assert.StartsWith("screen ScreenLogin", Host.Show());
+    }
+
+    [Fact]
+    public void LobbyListsChannelsWaitsForAnOpponentCancelsAndRefusesShortStarsAndLockedChannels()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonPlay");
+        string lobby = ShowsWithin("TextName: Master");
+        Assert.Contains("0: TextSTT: 1; TextName: Beginner; TextBet: 100; TextStatus: 0 players", lobby);
+        Assert.Contains("3: TextSTT: 4; TextName: Master; TextBet: 2,000; TextStatus: Unlock at level 5", lobby);
+        Assert.Equal(1, LobbyController.Instance.ChannelFocused);
+
+        Do("tap ScreenLobby/ContentListChannel/0 OnItemClick");
+        Assert.Contains("TimeWaits: Cancel (", ShowsWithin("TimeWaits: Cancel ("));
+        Do("tap ScreenCreateGame OnButtonCancel");
+        ShowsWithin("screen ScreenLobby");
+
+        Do("tap ScreenLobby/ContentListChannel/2 OnItemClick");
+        Assert.Contains("Not enough stars", ShowsWithin("Not enough stars"));
+        Do("tap PopupOk OnButtonClose", "tap ScreenLobby/ContentListChannel/3 OnItemClick");
+        Assert.Contains("TextContent: Locked", ShowsWithin("TextContent: Locked"));
+    }
+
+    [Fact]
+    public void InGameChatShowsLinesTemplatesAndEmotesInTheBoxTheBubbleAndTheChatLog()
+    {
+        StartMatchWithBot();
+        Do("tap ScreenGame OnButtonEnterChat", "wait 0.5", "type InputChat hi bot", "tap PopupChatLog OnButtonSend");
+        Assert.Contains("chat: Name: Guest1: ; TextContent: hi bot", ShowsWithin("chat: Name"));
+        Do("tap Template1 OnButtonChat", "tap PopupChatLog OnButtonEmo", "wait 0.5", "tap Emo03 OnButtonEmo");
+        string shown = ShowsWithin("emo: Name: Guest1: ; Image: Emo03");
+        Assert.Contains("SampleGameChat(Clone): Name: Guest1: ; TextContent: Good game", shown);
+        Assert.True(Find("ChatClient1/Image").activeSelf);
+        Do("tap PopupChatLog OnButtonChat", "wait 0.5");
+        Assert.Contains("chat: Name: Guest1: ; TextContent: Good game", Host.Show());
+
+        Do("tap PopupChatLog ClosePopupChatlog", "tap ScreenGame ShowProfile 1", "wait 0.5");
+        Assert.Contains("popup PopupProfile\n  Profile: TextTitle: ", Host.Show());
+        Assert.Contains("TextName: Bot", Host.Show());
+    }
+
+    [Fact]
+    public void ChatScreenSendsLinesAndEmotesSlidesTheEmotionPanelAndSendsNoBlank()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonMessage", "wait 0.5", "type InputChat  ", "tap ScreenMessage OnButtonSendChat", "type InputChat hello", "tap ScreenMessage OnButtonSendChat");
+        Assert.Contains("chat: Name: Guest1: ; TextContent: hello", ShowsWithin("TextContent: hello"));
+        Do("tap ScreenMessage OnButtonEmo", "wait 1");
+        Assert.Equal(350, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
+        Do("tap Emo05 OnButtonEmo");
+        Assert.Contains("emo: Name: Guest1: ; Image: Emo05", ShowsWithin("Emo05"));
+        Assert.Equal(0, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
+        Assert.Equal(2, Find("ScreenMessage/Trai/Board/ListText/Content").transform.childCount);
+    }
+
+    [Fact]
+    public void ProfileShowsStatsRecentGamesAndRenames()
+    {
+        StartMatchWithBot();
+        PlayToTheEnd();
+        ShowsWithin("TextStatus: ");
+        Do("tap PopupEndgame OnButtonQuit");
+        ShowsWithin("popup PopupUpdateEarning");
+        Do("tap ScreenLobby OnButtonProfile");
+        Assert.Contains("GamesPlayed/TextNumber: 1", ShowsWithin("GamesPlayed/TextNumber: 1"));
+        Do("tap ScreenProfile OnButtonRecentGames");
+        Assert.Matches("item0: TextWinLose: (Win|Lost|Draw); TextName: Bot\\d+; TextAddScore: -?[0-9,]+", ShowsWithin("item0"));
+
+        Do("tap ScreenProfile OnButtonEditProfile", "wait 0.5", "type InputName  ", "tap PopupEdit Edit");
+        Assert.Contains("popup PopupEdit", Host.Show());
+        Do("type InputName Lan 99", "tap PopupEdit Edit");
+        Assert.Contains("TextName: Lan 99", ShowsWithin("TextName: Lan 99"));
+        Do("tap ScreenProfile OnButtonEditProfile", "wait 0.5", "type InputName Lan!", "tap PopupEdit Edit");
+        Assert.Contains("Invalid name", ShowsWithin("Invalid name"));
+    }
+
+    [Fact]
+    public void RankingListsWorldAndCountryRowsWithTheOwnRowFramed()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonRanking");
+        Assert.Contains("item0: ImageKhung/Text: (you); TextSTT: 1; TextName: Guest1; TextAddScore: 5,000", ShowsWithin("item0"));
+        Assert.Equal("flag_" + CLobby.Instance.Me.CountryCode, Find("item0/ImageCountry").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Do("tap ScreenRanking OnButtonCountry");
+        Assert.True(Host.WaitUntil(() => Find("Country/Content/item0") != null && Host.Show().Contains("(you)"), 10));
+    }
+
+    [Fact]
+    public void LuckyWheelStopsOnThePrizeAddsItThenIsOutOfMoves()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonFreeStar", "tap ScreenLuckyWheel Spin");
+        Assert.True(Host.WaitUntil(() => Host.Show().Contains("LastSpin: You have not lucky-spin today!"), 30), Host.Show() + LuckyWheelController.instance.earnStar + " x=" + LuckyWheelController.instance.x + " t=" + LuckyWheelController.instance.t);
+        double prize = CLobby.Instance.Me.Gold - 5000;
+        Assert.Contains(prize, Server.Prizes);
+        Assert.Contains("CurrentSpin: " + CCommon.MoneyFormat(prize), Host.Show());
+        Do("tap ScreenLuckyWheel Spin");
+        Assert.Contains("Out of move!", ShowsWithin("Out of move!"));
+        Do("tap PopupOk OnButtonClose", "tap ScreenLuckyWheel OnButtonBack");
+        Assert.Contains("TextGold: " + CCommon.MoneyFormat(5000 + prize), ShowsWithin("screen ScreenMain"));
+    }
+
+    [Fact]
+    public void QuestsShowDailyAndLifetimePagesProgressAndHideDoneOnes()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonFreeStar", "tap ScreenLuckyWheel Spin");
+        Host.WaitUntil(() => Host.Show().Contains("You have not lucky-spin today!"), 20);
+        Do("tap ScreenLuckyWheel OnButtonBack", "wait 0.5", "tap ScreenMain OnButtonQuest");
+        Assert.Contains("quest4: ImageToi/Text: done; TextTitle: Lucky; TextContent: Spin the lucky wheel today; TextProgress: 1/1", ShowsWithin("quest4"));
+        Do("tap ScreenQuest OnButtonCheck");
+        Assert.True(Host.WaitUntil(() => Host.Show().Contains("quest3") && !Host.Show().Contains("Lucky"), 10));
+        Do("tap ScreenQuest OnButtonLifetime");
+        Assert.True(Host.WaitUntil(() => Find("LifeTimeQuest/Content/page1/quest10") != null, 10));
+        Assert.Equal(2, Find("LifeTimeQuest/Focus").transform.childCount);
+        Assert.Contains("quest0: TextTitle: Player 1; TextContent: Play 1 games; TextProgress: 0/1", Host.Show());
+    }
+
+    [Fact]
+    public void ShopOpensAndGoesBackAndAChargeShowsItsPopupAndTheNewTotal()
+    {
+        Login();
+        Do("tap ScreenMain OnButtonShop", "wait 0.3");
+        Assert.StartsWith("screen ScreenShop", Host.Show());
+        Do("tap ScreenShop OnButtonBack");
+        ShowsWithin("screen ScreenMain");
+
+        Server.Command("charge Guest1 1000");
+        Assert.Contains("you got 1,000 stars from admin", ShowsWithin("stars from admin"));
+        Assert.Contains("TextGold: 6,000", Host.Show());
+    }
+
+    [Fact]
+    public void MovesOutOfTurnOrOnATakenCellAreRefused()
+    {
+        StartMatchWithBot();
+        Do("cell 5 5");
+        Host.WaitUntil(() => Host.Board().Contains("x") && BoardController.instance.CanTouch, 30);
+        var game = (CCaroGame)CGlobal.GameLogic;
+        string board = Host.Board();
+        game.CaroRequestPutCell(5, 5);
+        Do("wait 1");
+        Assert.Equal(board, Host.Board());
+        Do("cell 0 0");
+        Host.WaitUntil(() => !BoardController.instance.CanTouch, 10);
+        game.CaroRequestPutCell(10, 10);
+        Do("wait 0.05");
+        Assert.Equal('.', Host.Board().Split('\n')[10][10]);
+    }
+}
