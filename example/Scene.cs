@@ -251,6 +251,7 @@ public static class Scene
         Go("BlockUndo", undo);
 
         GameObject over = Go("GameOver", game, false);
+        bc.GameOver = over;
         over.AddComponent<GameOverController>();
         GameObject scale = Go("Scale", over);
         scale.transform.localScale = new Vector3(0, 0, 1);
@@ -266,7 +267,8 @@ public static class Scene
         map.AddComponent<MapController>();
         LockController locks = map.AddComponent<LockController>();
         GameObject grid = Go("Grid", map);
-        map.AddComponent<FocusController>().grid = grid;
+        // The focus reads CurrentMap after the tiles have moved it on, so it comes after the grid.
+        GameObject focus = Go("Focus", map);
         int[] sizes = { 3, 4, 5, 6, 7, 8, 9, 10, 11, 9, 10, 11 };
         int[] modes = { 0, 0, 0, 0, 1, 1, 1, 1, 1, 2, 2, 2 };
         HideNumberWin previous = null;
@@ -292,6 +294,7 @@ public static class Scene
             previous = h;
             locks.maps.Add(tile);
         }
+        focus.AddComponent<FocusController>().grid = grid;
         return map;
     }
 

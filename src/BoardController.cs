@@ -67,6 +67,7 @@ public class BoardController : MonoBehaviour
     private float tg = 1;
 
     public GameObject XienPanel;
+    public GameObject GameOver;
     public GameObject ImageBoard;
     private void Awake()
     {

@@ -109,6 +109,7 @@ public class CellController : MonoBehaviour
             placeMove(point, "x");
             undoMove.Add(point);
             BoardController.instance.CanTouch = false;
+            isEndGame = 0;
             // The result only sets isEndGame. ComputerPlay checks it after the delay so the
             // computer never moves after X has won.
             IsEndGame(point, "x");
@@ -118,7 +119,7 @@ public class CellController : MonoBehaviour
     IEnumerator ComputerPlay()
     {
         yield return new WaitForSeconds(0.75f);
-        // If the game has ended, CanTouch stays false, which freezes input.
+        // If the game has ended, before or after the computer's move, CanTouch stays false.
         if (isEndGame == 0)
         {
             Point point = computer.FindingAway();
@@ -129,8 +130,11 @@ public class CellController : MonoBehaviour
             undoMove.Add(point);
             yield return new WaitForSeconds(0.75f);
 
-            BoardController.instance.EffectChanceTurnX();
-            BoardController.instance.CanTouch = true;
+            if (isEndGame == 0)
+            {
+                BoardController.instance.EffectChanceTurnX();
+                BoardController.instance.CanTouch = true;
+            }
 
         }
     }
@@ -229,6 +233,7 @@ public class CellController : MonoBehaviour
 
     public void EndGame()
     {
+        BoardController.instance.GameOver.SetActive(true);
         if (isEndGame == 2)
         {
             RiseVictory("o");
@@ -260,6 +265,13 @@ public class CellController : MonoBehaviour
             else
             {
                 isEndGame = 1;
+                // Thắng máy: cộng một trận thắng cho bản đồ (không cho ván tùy chọn) và cộng điểm ván.
+                string key = "ScoreX" + BoardController.toWin + BoardController.mode + BoardController.cell;
+                if (!BoardController.instance.isCustom)
+                {
+                    PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key) + 1);
+                }
+                PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore") + BoardController.instance.score);
                 Debug.Log("x thang!");
                 EndGame();
                 Debug.Log(start.x + " " + start.y + " " + end.x + " " + end.y);

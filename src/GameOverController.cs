@@ -28,10 +28,14 @@ public class GameOverController : MonoBehaviour
         // panel is shown again.
         gameObject.transform.Find("Scale").localScale = new Vector3(0,0,1);
         gameObject.SetActive(false);
+        // Ván mới: X đi trước.
+        BoardController.instance.CanTouch = true;
     }
 
     public void BackToMenu()
     {
+        ResetBoard();
+        BoardController.instance.BackOffline();
     }
 
     /// <summary>

@@ -22,8 +22,8 @@ public class HideNumberWin : MonoBehaviour
 
     }
 
-    // Use this for initialization
-    void Start()
+    // Runs each time the map is shown, so it shows the wins recorded since.
+    void OnEnable()
     {
         SetMode();
         SetSizeMap();
@@ -73,9 +73,9 @@ public class HideNumberWin : MonoBehaviour
             nextMap.transform.Find("LockOrScore").Find("Lock").gameObject.SetActive(false);
             nextMap.transform.Find("LockOrScore").Find("Score").gameObject.SetActive(true);
             nextMap.transform.Find("DontTouch").gameObject.SetActive(false);
-            // CurrentMap only moves forward: it is overwritten only when the next tile's name
-            // sorts after the stored one.
-            if (nextMap.transform.name.CompareTo(PlayerPrefs.GetString("CurrentMap")) > 0)
+            // CurrentMap only moves forward: it is overwritten only when the next tile's number
+            // ("Map10" is 10) is above the stored one's.
+            if (int.Parse(nextMap.transform.name.Remove(0, 3)) > int.Parse(PlayerPrefs.GetString("CurrentMap").Remove(0, 3)))
             {
                 PlayerPrefs.SetString("CurrentMap", nextMap.transform.name);
             }

@@ -45,10 +45,13 @@ public class OfflineController : MonoBehaviour
         Custom.GetComponent<EffectScreen>().Show();
     }
     /// <summary>
-    /// Unlike ShowMap and ShowCustom, this leaves Map and Custom as they are.
+    /// The game screen covers the map; Map and Custom are hidden, so that the map reads its
+    /// figures again when it is shown.
     /// </summary>
     public void ShowGame(int cell, int numberToWin, int mode, int score)
     {
+        Map.SetActive(false);
+        Custom.SetActive(false);
         GamePlay.SetActive(true);
         // The settings are assigned before ShowBoard so the board is built from this level's
         // values.

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 public class TotalScore : MonoBehaviour
 {
     public Text totalScore;
-    void Start()
+    // Runs each time the map is shown, before the tiles and the focus read CurrentMap.
+    void OnEnable()
     {
         PlayerPrefs.SetInt("IsCustom", 0);
 
