@@ -88,6 +88,7 @@ public class OnlineJobsTests : OnlineTest
         Assert.Equal(350, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
         Do("tap Emo05 OnButtonEmo");
         Assert.Contains("emo: Name: Guest1: ; Image: Emo05", ShowsWithin("Emo05"));
+        Do("wait 1");
         Assert.Equal(0, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
         Assert.Equal(2, Find("ScreenMessage/Trai/Board/ListText/Content").transform.childCount);
     }
