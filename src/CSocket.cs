@@ -103,7 +103,7 @@ public sealed class CSocket
 
             // The read starts before OnConnect runs, so data may be queued before the login
             // request is sent.
-            Socket.GetStream().BeginRead(Buffer, 0, 4096, OnReceive, null);
+            Socket.GetStream().BeginRead(Buffer, 0, 4096, OnReceive, Socket);
             OnConnect();
         }
         catch (Exception e)
@@ -304,6 +304,8 @@ public sealed class CSocket
 
     public void OnReceive(IAsyncResult ar)
     {
+        // A read of a connection that Close or Restart has since replaced tells nothing.
+        if (ar.AsyncState != Socket) return;
         try
         {
             int bytesRead = Socket.GetStream().EndRead(ar);
@@ -325,7 +327,7 @@ public sealed class CSocket
             }
 
             // Continues filling after any partial frame. The 4096 must match the buffer size.
-            Socket.GetStream().BeginRead(Buffer, BufferLength, 4096 - BufferLength, OnReceive, null);
+            Socket.GetStream().BeginRead(Buffer, BufferLength, 4096 - BufferLength, OnReceive, Socket);
         }
         catch (Exception e)
         {
@@ -338,6 +340,7 @@ public sealed class CSocket
     {
         CCommon.Log("OnConnect");
         ForceDisconnect = false;
+        IsDisconnect = false;
         Active = true;
         CPacketHandler.Instance.Clear();
         IsOnConnect = true;

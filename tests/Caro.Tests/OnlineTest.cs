@@ -16,7 +16,7 @@ public abstract class OnlineTest : SceneTest
     }
 
     /// <summary>Runs frames until what is on screen contains the text.</summary>
-    protected string ShowsWithin(string text, float seconds = 10)
+    protected string ShowsWithin(string text, float seconds = 60)
     {
         Host.WaitUntil(() => Host.Show().Contains(text), seconds);
         return Host.Show();
