@@ -491,8 +491,8 @@ public static class Scene
     static GameObject Toggle(GameObject parent, string name)
     {
         GameObject t = Go(name, parent);
-        Go("Yes", t);
-        Go("No", t, false);
+        Txt(Go("Yes", t), name, "on");
+        Txt(Go("No", t, false), name, "off");
         return t;
     }
 
