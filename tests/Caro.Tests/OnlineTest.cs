@@ -82,10 +82,11 @@ public abstract class OnlineTest : SceneTest
             for (int c = 0; c + 5 <= 11; c++)
             {
                 string window = rows[r].Substring(c, 5);
-                if (window.Contains('x')) continue;
+                if (window.Contains('x') || !window.Contains('.')) continue;
                 int count = window.Split('o').Length - 1;
                 if (count > bestCount) { bestCount = count; best = r * 11 + c + window.IndexOf('.'); }
             }
+        if (best < 0) best = string.Concat(rows).IndexOf('.');
         return new[] { best / 11, best % 11 };
     }
 
