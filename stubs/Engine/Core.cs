@@ -123,7 +123,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public RectTransform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool root)
@@ -248,7 +247,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentValue; } set { SetParent(value); } }
         public int childCount { get { return Live().Count; } }
-        public Transform GetChild(int index) { return Live()[index]; }
 
         List<Transform> Live() { return children.FindAll(c => !c.destroyed); }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -68,7 +67,6 @@ namespace UnityEngine
     {
         static readonly System.Random rng = new System.Random();
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static int Range(int min, int max) { return min >= max ? min : rng.Next(min, max); }
     }
 
     /// <summary>Log lines go to the file named by CARO_LOG, never to standard output.</summary>
@@ -171,8 +169,7 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
         public AudioRolloffMode rolloffMode;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     /// <summary>Fetches the bytes of its URL; its texture gets the size of the image in them.</summary>
@@ -182,7 +179,6 @@ namespace UnityEngine
         readonly Task<byte[]> download;
         public WWW(string url) { download = http.GetByteArrayAsync(url); }
         public bool isDone { get { return download.IsCompleted; } }
-        public string error { get { return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
         public byte[] bytes { get { return download.Status == TaskStatus.RanToCompletion ? download.Result : new byte[0]; } }
 
         public Texture2D texture
