@@ -231,8 +231,8 @@ public sealed class CSocket
         if (PacketList.Count > 0)
         {
             CPacket Packet = PacketList[0];
-            CPacketHandler.Instance.OnReceive(Packet);
             PacketList.RemoveAt(0);
+            CPacketHandler.Instance.OnReceive(Packet);
         }
     }
 

@@ -52,5 +52,6 @@ public class LoginTests : OnlineTest
         Server.Stop();
         Do("tap ScreenLogin OnButtonLoginGuest");
         Assert.Contains("TextContent: Cannot connect to server.", ShowsWithin("TextContent: Cannot connect to server."));
+        Assert.Null(UnityEngine.Debug.LastException);
     }
 }
