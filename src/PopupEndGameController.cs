@@ -85,8 +85,8 @@ public class PopupEndGameController : MonoBehaviour {
         StartCoroutine(AutoRematch());
     }
     /// <summary>
-    /// Update drives the label while istg is set. After the wait this clears PlayerWin and hides
-    /// the popup. It sends no continue request, unlike OnButtonRematch.
+    /// Update drives the label while istg is set. After the wait this does what OnButtonRematch
+    /// does.
     /// </summary>
     public IEnumerator AutoRematch() {
         tg = timeRematch;
@@ -95,6 +95,7 @@ public class PopupEndGameController : MonoBehaviour {
         istg = false;
         GamePlayController.Instance.PlayerWin = string.Empty;
         gameObject.GetComponent<EffectPopup>().Hide();
+        CPacketHandler.Instance.RequestContinueGame();
     }
     /// <summary>
     /// Clears the slot first so repeated Shows do not stack cards. The old child is destroyed only

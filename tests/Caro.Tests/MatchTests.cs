@@ -22,6 +22,8 @@ public class MatchTests : OnlineTest
         Do("tap PopupEndgame OnButtonRematch");
         Assert.True(Host.WaitUntil(() => Host.Show().Split("Start new game").Length == 3, 30));
         Assert.True(Host.Board().Replace("\n", "").Replace(".", "").Length <= 1);
+        PlayToTheEnd();
+        Assert.True(Host.WaitUntil(() => Host.Show().Split("Start new game").Length == 4, 60));
         Do("tap ScreenGame OnButtonBack", "wait 0.5");
         Do("tap PopupConfirm OnButtonYes");
         shown = ShowsWithin("popup PopupUpdateEarning");

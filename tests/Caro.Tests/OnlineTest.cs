@@ -55,7 +55,7 @@ public abstract class OnlineTest : SceneTest
 
     static bool CCaroGameEnded()
     {
-        return CGlobal.GameLogic == null || CGlobal.GameLogic.GameStage != CCommon.GS_PLAYING || ((CCaroGame)CGlobal.GameLogic).ResultList.Count > 0;
+        return CGlobal.GameLogic == null || CGlobal.GameLogic.GameStage != CCommon.GS_PLAYING || PopupEndGameController.instance.gameObject.activeInHierarchy && PopupEndGameController.instance.transform.localScale.x > 0;
     }
 
     /// <summary>An empty cell where mark makes a run of exactly five, or null.</summary>
