@@ -49,6 +49,8 @@ public class ChatController : MonoBehaviour {
         {
             string message = go.transform.Find("TextContent").GetComponent<Text>().text;
             string nameClient = go.transform.Find("Name").GetComponent<Text>().text;
+            // An emote row keeps no text: its sprite's place in Emotions gives the emote back.
+            if (go.name == "emo") message = "#Emo" + EmotionController.instance.Emotions.IndexOf(go.transform.Find("Image").GetComponent<Image>().sprite).ToString("00");
             // An empty Name marks a notification row, because CreateGameNotification always sets
             // Name to empty.
             if (nameClient == string.Empty)
