@@ -57,14 +57,13 @@ public class CPacket
     }
 
     /// <summary>
-    /// Always takes exactly MaxLength bytes, zero-padded; longer text is cut off. Writing is ASCII,
-    /// while ReadString decodes UTF-8.
+    /// Always takes exactly MaxLength bytes of UTF-8, zero-padded; longer text is cut off.
     /// </summary>
     public void WriteString(string Value, int MaxLength)
     {
         for (int i = BufferLength; i < BufferLength + MaxLength; i++)
             PacketBuffer[i] = (byte)0;
-        byte[] ByteArray = Encoding.ASCII.GetBytes(Value);
+        byte[] ByteArray = Encoding.UTF8.GetBytes(Value);
         Array.Copy(ByteArray, 0, PacketBuffer, BufferLength, Math.Min(ByteArray.Length, Math.Max(MaxLength, 0)));
         BufferLength += MaxLength;
         Length += MaxLength;

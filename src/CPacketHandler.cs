@@ -912,7 +912,7 @@ public class CPacketHandler
 		Packet.Create(CPacketId.MessageChat);
 		Packet.WriteInt(CLobby.Instance.Me.ClientId);
 		Packet.WriteString(CLobby.Instance.Me.RealName, 30);
-		Packet.WriteString(Text, Text.Length+1);
+		Packet.WriteString(Text, System.Text.Encoding.UTF8.GetByteCount(Text)+1);
 		
 		CSocket.Instance.Send(Packet);
 	}
@@ -1156,7 +1156,7 @@ public class CPacketHandler
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.GameChat);
 		Packet.WriteInt(CGlobal.GameLogic.Me.ClientId);
-		Packet.WriteString(Text, Text.Length+1);
+		Packet.WriteString(Text, System.Text.Encoding.UTF8.GetByteCount(Text)+1);
 	
 		CSocket.Instance.Send(Packet);
 	}

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.Json;
 using System.Threading;
 
@@ -599,7 +600,7 @@ public class Server
         p.ReadInt();
         string text = p.ReadString(p.BufferLength - 4);
         Count(c.Account);
-        Broadcast(c.Table, CCommon.MT_GAME_CHAT, x => { x.WriteInt(c.Account.Id); x.WriteString(text, text.Length + 1); });
+        Broadcast(c.Table, CCommon.MT_GAME_CHAT, x => { x.WriteInt(c.Account.Id); x.WriteString(text, Encoding.UTF8.GetByteCount(text) + 1); });
     }
 
     void LobbyChat(Client c, CPacket p)
@@ -609,7 +610,7 @@ public class Server
         string text = p.ReadString(p.BufferLength - 34);
         Count(c.Account);
         foreach (Client to in clients.Where(x => x.Account != null))
-            Send(to, CCommon.MT_LOBBY_CHAT, x => { x.WriteInt(c.Account.Id); x.WriteString(c.Account.RealName, 30); x.WriteString(text, text.Length + 1); });
+            Send(to, CCommon.MT_LOBBY_CHAT, x => { x.WriteInt(c.Account.Id); x.WriteString(c.Account.RealName, 30); x.WriteString(text, Encoding.UTF8.GetByteCount(text) + 1); });
     }
 
     void Count(Account a)
