@@ -110,9 +110,8 @@ public class CGui : MonoBehaviour
         HideAll();
         Screens.transform.Find("ScreenLuckyWheel").gameObject.SetActive(true);
         Screens.transform.Find("ScreenLuckyWheel").GetComponent<EffectScreen>().Show();
-        // Any ReceiveGift value other than 1 replaces the label. A value of 1 leaves the label as
-        // it was.
-        if (CLobby.Instance.Me.ReceiveGift != 1) LuckyWheelController.instance.LastSpin.text = "You lucky-spinned today!";
+        // ReceiveGift 1 means today's spin is used.
+        LuckyWheelController.instance.LastSpin.text = CLobby.Instance.Me.ReceiveGift == 1 ? "You lucky-spinned today!" : "You have not lucky-spin today!";
     }
 
     public void ShowQuest()

@@ -115,7 +115,7 @@ public class LuckyWheelController : MonoBehaviour
 
                     CurrentSpin.text = ListWheel[i].transform.Find("Text").GetComponent<Text>().text;
 
-                    LastSpin.text = "You have not lucky-spin today!";
+                    LastSpin.text = "You lucky-spinned today!";
 
                     isSpin = false;
                     SoundController.instance.DestroySoundAt("Spin");

@@ -27,8 +27,8 @@ public class OnlineJobsTests : OnlineTest
     {
         Login();
         Assert.Contains("IconNotificationFreeXu/Text: free spin", Host.Show());
-        Do("tap ScreenMain OnButtonPlay", "wait 1", "type InputChat   ", "tap ScreenLobby OnButtonSendChat", "type InputChat hello lobby", "tap ScreenLobby OnButtonSendChat");
-        Assert.Contains("Name: Guest1: ; TextContent: hello lobby", ShowsWithin("hello lobby"));
+        Do("tap ScreenMain OnButtonPlay", "wait 1", "type InputChat   ", "tap ScreenLobby OnButtonSendChat", "type InputChat xin chào lobby", "tap ScreenLobby OnButtonSendChat");
+        Assert.Contains("Name: Guest1: ; TextContent: xin chào lobby", ShowsWithin("xin chào lobby"));
         Assert.Single(Find("ScreenLobby/Chat/Content").transform.Cast<Transform>());
 
         Do("tap ScreenLobby OnButtonBack", "wait 0.5");
@@ -64,13 +64,17 @@ public class OnlineJobsTests : OnlineTest
     public void InGameChatShowsLinesTemplatesAndEmotesInTheBoxTheBubbleAndTheChatLog()
     {
         StartMatchWithBot();
-        Do("tap ScreenGame OnButtonEnterChat", "wait 0.5", "type InputChat hi bot", "tap PopupChatLog OnButtonSend");
-        Assert.Contains("chat: Name: Guest1: ; TextContent: hi bot", ShowsWithin("chat: Name"));
-        Do("tap Template1 OnButtonChat", "tap PopupChatLog OnButtonEmo", "wait 0.5", "tap Emo03 OnButtonEmo");
-        string shown = ShowsWithin("emo: Name: Guest1: ; Image: Emo03");
-        Assert.Contains("SampleGameChat(Clone): Name: Guest1: ; TextContent: Good game", shown);
+        Do("tap ScreenGame OnButtonEnterChat", "tap PopupChatLog OnButtonEmo", "wait 0.5");
+        Host.Execute("tap Emo03 OnButtonEmo");
+        Host.Execute("tap PopupChatLog ClosePopupChatlog");
+        ShowsWithin("emo: Name: Guest1: ; Image: Emo03");
         Assert.True(Find("ChatClient1/Image").activeSelf);
-        Do("tap PopupChatLog OnButtonChat", "wait 0.5");
+        Do("tap ScreenGame OnButtonEnterChat", "tap PopupChatLog OnButtonChat", "wait 0.5");
+        Assert.Contains("emo: Name: Guest1: ; Image: Emo03", Host.Show().Split("popup PopupChatLog")[1]);
+        Do("type InputChat xin chào café", "tap PopupChatLog OnButtonSend");
+        Assert.Contains("chat: Name: Guest1: ; TextContent: xin chào café", ShowsWithin("chat: Name: Guest1: ; TextContent: xin chào café"));
+        Do("tap Template1 OnButtonChat");
+        Assert.Contains("SampleGameChat(Clone): Name: Guest1: ; TextContent: Good game", ShowsWithin("SampleGameChat(Clone): Name: Guest1: ; TextContent: Good game"));
         Assert.Contains("chat: Name: Guest1: ; TextContent: Good game", Host.Show());
 
         Do("tap PopupChatLog ClosePopupChatlog", "tap ScreenGame ShowProfile 1", "wait 0.5");
@@ -82,8 +86,8 @@ public class OnlineJobsTests : OnlineTest
     public void ChatScreenSendsLinesAndEmotesSlidesTheEmotionPanelAndSendsNoBlank()
     {
         Login();
-        Do("tap ScreenMain OnButtonMessage", "wait 0.5", "type InputChat  ", "tap ScreenMessage OnButtonSendChat", "type InputChat hello", "tap ScreenMessage OnButtonSendChat");
-        Assert.Contains("chat: Name: Guest1: ; TextContent: hello", ShowsWithin("TextContent: hello"));
+        Do("tap ScreenMain OnButtonMessage", "wait 0.5", "type InputChat  ", "tap ScreenMessage OnButtonSendChat", "type InputChat xin chào", "tap ScreenMessage OnButtonSendChat");
+        Assert.Contains("chat: Name: Guest1: ; TextContent: xin chào", ShowsWithin("TextContent: xin chào"));
         Do("tap ScreenMessage OnButtonEmo", "wait 1");
         Assert.Equal(350, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
         Do("tap Emo05 OnButtonEmo");
@@ -108,8 +112,8 @@ public class OnlineJobsTests : OnlineTest
 
         Do("tap ScreenProfile OnButtonEditProfile", "wait 0.5", "type InputName  ", "tap PopupEdit Edit");
         Assert.Contains("popup PopupEdit", Host.Show());
-        Do("type InputName Lan 99", "tap PopupEdit Edit");
-        Assert.Contains("TextName: Lan 99", ShowsWithin("TextName: Lan 99"));
+        Do("type InputName Lân 99", "tap PopupEdit Edit");
+        Assert.Contains("TextName: Lân 99", ShowsWithin("TextName: Lân 99"));
         Do("tap ScreenProfile OnButtonEditProfile", "wait 0.5", "type InputName Lan!", "tap PopupEdit Edit");
         Assert.Contains("Invalid name", ShowsWithin("Invalid name"));
     }
@@ -129,8 +133,10 @@ public class OnlineJobsTests : OnlineTest
     public void LuckyWheelStopsOnThePrizeAddsItThenIsOutOfMoves()
     {
         Login();
-        Do("tap ScreenMain OnButtonFreeStar", "tap ScreenLuckyWheel Spin");
-        Assert.True(Host.WaitUntil(() => Host.Show().Contains("LastSpin: You have not lucky-spin today!"), 30), Host.Show() + LuckyWheelController.instance.earnStar + " x=" + LuckyWheelController.instance.x + " t=" + LuckyWheelController.instance.t);
+        Do("tap ScreenMain OnButtonFreeStar");
+        Assert.Contains("LastSpin: You have not lucky-spin today!", ShowsWithin("LastSpin"));
+        Do("tap ScreenLuckyWheel Spin");
+        Assert.True(Host.WaitUntil(() => Host.Show().Contains("LastSpin: You lucky-spinned today!"), 30), Host.Show());
         double prize = CLobby.Instance.Me.Gold - 5000;
         Assert.Contains(prize, Server.Prizes);
         Assert.Contains("CurrentSpin: " + CCommon.MoneyFormat(prize), Host.Show());
@@ -145,7 +151,7 @@ public class OnlineJobsTests : OnlineTest
     {
         Login();
         Do("tap ScreenMain OnButtonFreeStar", "tap ScreenLuckyWheel Spin");
-        Host.WaitUntil(() => Host.Show().Contains("You have not lucky-spin today!"), 20);
+        Host.WaitUntil(() => Host.Show().Contains("You lucky-spinned today!"), 20);
         Do("tap ScreenLuckyWheel OnButtonBack", "wait 0.5", "tap ScreenMain OnButtonQuest");
         Assert.Contains("quest4: ImageToi/Text: done; TextTitle: Lucky; TextContent: Spin the lucky wheel today; TextProgress: 1/1", ShowsWithin("quest4"));
         Do("tap ScreenQuest OnButtonCheck");
