@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public static class Scene
 {
     /// <summary>The prizes on the lucky wheel, top to bottom; the game server stand-in gives one.</summary>
-    public static readonly double[] WheelPrizes = { 100, 200, 300, 500, 1000, 1500, 2000, 3000, 5000, 8000, 10000 };
+    public static readonly double[] WheelPrizes = { 100, 200, 300, 500, 1000, 2000, 3000, 5000, 8000, 10000 };
     /// <summary>The countries the game server stand-in gives its players.</summary>
     public static readonly string[] Countries = { "VN", "US", "GB", "JP", "KR", "TH", "FR", "DE" };
 
