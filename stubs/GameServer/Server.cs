@@ -39,10 +39,11 @@ public class Game
 
 public class Server
 {
-    public static readonly double[] Prizes = { 100, 200, 300, 500, 1000, 1500, 2000, 3000, 5000, 8000, 10000 };
+    public static readonly double[] Prizes = { 100, 200, 300, 500, 1000, 2000, 3000, 5000, 8000, 10000 };
     static readonly string[] Countries = { "VN", "US", "GB", "JP", "KR", "TH", "FR", "DE" };
     static readonly string[] Titles = { "Newbie", "Apprentice", "Player", "Skilled", "Expert", "Veteran", "Master", "Grandmaster", "Legend", "Champion" };
-    public const int TurnTime = 15;
+    /// <summary>Seconds of a turn; when they run out, the seat's move is played for it.</summary>
+    public int TurnTime = 15;
     /// <summary>Seconds a player waits for another before the bot takes the seat.</summary>
     public int WaitTime = 8;
     /// <summary>Seconds the bot takes to move.</summary>
@@ -152,8 +153,9 @@ public class Server
     /// <summary>charge NAME AMOUNT, drop NAME, lock NAME; NAME is the user name or the shown name.</summary>
     public string Command(string line)
     {
+        const string usage = "commands: charge NAME AMOUNT, drop NAME, lock NAME";
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length < 2) return "commands: charge NAME AMOUNT, drop NAME, lock NAME";
+        if (w.Length < 2) return usage;
         lock (gate)
         {
             Account a = accounts.Find(x => x.UserName == w[1] || x.RealName == w[1]);
@@ -162,7 +164,8 @@ public class Server
             switch (w[0])
             {
                 case "charge":
-                    double amount = double.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture);
+                    double amount;
+                    if (w.Length < 3 || !double.TryParse(w[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out amount)) return usage;
                     a.Stars += amount;
                     Save();
                     if (c != null) Send(c, CCommon.MT_NOTIFY_CHARGING, p => { p.WriteDouble(amount); p.WriteDouble(a.Stars); p.WriteInt(1); });
@@ -491,8 +494,8 @@ public class Server
         return null;
     }
 
-    /// <summary>The round's end: winner (-1 a draw), the winning line, stars, exp and score.</summary>
-    void Finish(Table t, int winner, List<int> line)
+    /// <summary>The round's end: winner (-1 a draw), the winning line, stars, exp and score; told to the seats when tell.</summary>
+    void Finish(Table t, int winner, List<int> line, bool tell = true)
     {
         t.Playing = false;
         t.Turn = -1;
@@ -511,6 +514,7 @@ public class Server
             s.Account.Games.Add(new Game { Opponent = t.Seats[1 - i].Name, Result = winner == -1 ? 0 : winner == i ? 1 : 2, Time = DateTime.Now.ToString("yyyy-MM-dd HH:mm"), Stars = added[i] });
         }
         Save();
+        if (!tell) return;
         foreach (Seat viewer in t.Seats)
         {
             Client c = ClientOf(viewer);
@@ -546,12 +550,13 @@ public class Server
         if (t.Seats.All(s => s.WantsRematch)) NewRound(t);
     }
 
-    /// <summary>Out of the table, both told; then the player's profile and earnings.</summary>
+    /// <summary>Out of the table, both told; a round in play is the quitter's loss. Then the player's profile and earnings.</summary>
     void Quit(Client c)
     {
         Table t = c.Table;
         if (t != null)
         {
+            if (t.Playing) Finish(t, Array.FindIndex(t.Seats, s => s.Account != c.Account), null, false);
             Broadcast(t, CCommon.MT_GAME_CLIENT_LEFT, p => p.WriteInt(c.Account.Id));
             foreach (Seat s in t.Seats)
                 if (ClientOf(s) != null) ClientOf(s).Table = null;
@@ -736,8 +741,9 @@ public class Server
                             int n = rng.Next(100, 1000);
                             Open(ch, new Seat { Account = c.Account }, new Seat { BotId = BotBase + n, BotName = "Bot" + n });
                         }
+                // The bot's move after its delay, and any seat's once its turn time has run out.
                 foreach (Table t in tables.ToArray())
-                    if (t.Playing && t.Seats[t.Turn].Account == null && DateTime.UtcNow >= t.BotMoveAt)
+                    if (t.Playing && (t.Seats[t.Turn].Account == null && DateTime.UtcNow >= t.BotMoveAt || (DateTime.UtcNow - t.TurnStarted).TotalSeconds >= TurnTime))
                     {
                         int cell = BotMove(t.Board, t.Turn);
                         Place(t, cell / 11, cell % 11);

@@ -31,6 +31,9 @@ public class MatchTests : OnlineTest
         Assert.Contains("Rank: #1", ShowsWithin("Rank: #1"));
         Do("tap PopupUpdateEarning ShowRank");
         Assert.Contains("screen ScreenRanking", ShowsWithin("screen ScreenRanking"));
+        Do("tap ScreenRanking OnButtonBack", "wait 0.5", "tap ScreenMain OnButtonProfile", "wait 0.5", "tap ScreenProfile OnButtonRecentGames");
+        Assert.Contains("item0: TextWinLose: Lost; TextName: Bot", ShowsWithin("item0"));
+        Assert.Contains("item2: ", Host.Show());
         Assert.Null(UnityEngine.Debug.LastException);
     }
 }

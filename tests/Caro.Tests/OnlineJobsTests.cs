@@ -140,6 +140,9 @@ public class OnlineJobsTests : OnlineTest
         double prize = CLobby.Instance.Me.Gold - 5000;
         Assert.Contains(prize, Server.Prizes);
         Assert.Contains("CurrentSpin: " + CCommon.MoneyFormat(prize), Host.Show());
+        var reel = LuckyWheelController.instance.ListWheel;
+        Assert.Equal(reel.Count, reel.Select(item => item.transform.localPosition.y).Distinct().Count());
+        Assert.Equal(CCommon.MoneyFormat(prize), reel.Single(item => item.transform.localPosition.y == 0).transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
         Do("tap ScreenLuckyWheel Spin");
         Assert.Contains("Out of move!", ShowsWithin("Out of move!"));
         Do("tap PopupOk OnButtonClose", "tap ScreenLuckyWheel OnButtonBack");
@@ -171,13 +174,14 @@ public class OnlineJobsTests : OnlineTest
         Do("tap ScreenShop OnButtonBack");
         ShowsWithin("screen ScreenMain");
 
+        Assert.StartsWith("commands: ", Server.Command("charge Guest1"));
         Server.Command("charge Guest1 1000");
         Assert.Contains("you got 1,000 stars from admin", ShowsWithin("stars from admin"));
         Assert.Contains("TextGold: 6,000", Host.Show());
     }
 
     [Fact]
-    public void MovesOutOfTurnOrOnATakenCellAreRefused()
+    public void MovesOutOfTurnOrOnATakenCellAreRefusedAndATurnThatRunsOutIsPlayed()
     {
         StartMatchWithBot();
         Do("cell 5 5");
@@ -192,5 +196,9 @@ public class OnlineJobsTests : OnlineTest
         game.CaroRequestPutCell(10, 10);
         Do("wait 0.05");
         Assert.Equal('.', Host.Board().Split('\n')[10][10]);
+
+        Server.TurnTime = 1;
+        Host.WaitUntil(() => BoardController.instance.CanTouch, 30);
+        Assert.True(Host.WaitUntil(() => Host.Board().Count(ch => ch == 'o') == 3, 600));
     }
 }
