@@ -128,13 +128,18 @@ public class Server
         var server = new Server(port, file);
         server.Start();
         Console.WriteLine("Caro game server stand-in on 127.0.0.1:" + server.Port + ", accounts in " + file);
+        // Commands come from standard input; when it ends (a background start), the server serves on.
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (line.Trim() == "quit") break;
+            if (line.Trim() == "quit")
+            {
+                server.Stop();
+                return;
+            }
             Console.WriteLine(server.Command(line));
         }
-        server.Stop();
+        Thread.Sleep(Timeout.Infinite);
     }
 
     public void Start()
