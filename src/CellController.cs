@@ -57,11 +57,13 @@ public class CellController : MonoBehaviour
         {
             placeMove(point, "o");
             SoundController.instance.PlaySoundDraw();
-            // isRun is set only on the cell that was tapped locally. If this cell was not tapped,
-            // the optimistic O drawn at TamThoi is undone before the confirmed move is drawn.
+            // isRun is set only on the cell that was tapped locally. If this cell was not tapped while
+            // a tap still waits for the server (CanTouch is false), the optimistic O drawn at TamThoi
+            // is undone before the confirmed move is drawn.
             if (!isRun)
             {
-                GamePlayController.Instance.unPlaceMove(BoardController.instance.TamThoi);
+                if (!BoardController.instance.CanTouch)
+                    GamePlayController.Instance.unPlaceMove(BoardController.instance.TamThoi);
                 DrawO(point);
             }
             Color color = ImageO.color;

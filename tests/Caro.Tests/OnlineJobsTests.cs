@@ -199,6 +199,11 @@ public class OnlineJobsTests : OnlineTest
 
         Server.TurnTime = 1;
         Host.WaitUntil(() => BoardController.instance.CanTouch, 30);
-        Assert.True(Host.WaitUntil(() => Host.Board().Count(ch => ch == 'o') == 3, 600));
+        board = Host.Board();
+        Assert.True(Host.WaitUntil(() => Host.Board() != board, 30));
+        string after = Host.Board();
+        int[] added = Enumerable.Range(0, board.Length).Where(i => after[i] != board[i]).ToArray();
+        Assert.Single(added);
+        Assert.Equal(('.', 'o'), (board[added[0]], after[added[0]]));
     }
 }
