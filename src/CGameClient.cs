@@ -83,7 +83,5 @@ public class CGameClient
         GoldShow = 0;
         Result = CCommon.CR_NONE;
         HandChicken = 0;
-        // Sex is reset to -1 here as well, so it has to be filled in again after every round.
-        Sex = -1;
     }
 }
