@@ -103,7 +103,7 @@ public class LobbyController : MonoBehaviour
         // the channel count. On the first fill (-1) the computed focus becomes the remembered one.
         if (lastChannelFocus != -1)
         {
-            if (CLobby.Instance.ChannelList[lastChannelFocus].MinGoldBet <= CLobby.Instance.Me.Gold &&
+            if (lastChannelFocus < _channelCount && CLobby.Instance.ChannelList[lastChannelFocus].MinGoldBet <= CLobby.Instance.Me.Gold &&
                 !CreateProfile.instance.introImages[lastChannelFocus].transform.Find("ImageLock").gameObject.activeInHierarchy)
             {
                 ChannelFocused = lastChannelFocus;
