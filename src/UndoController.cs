@@ -18,10 +18,9 @@ public class UndoController : MonoBehaviour
 
     private void Awake()
     {
-        // The key is set to "start" first, so the null check never fires and every scene load
+        // A saved state is kept, so a scene load goes on in the state it left; only a first run
         // begins in the start state.
-        PlayerPrefs.SetString("StatusUndo", "start");
-        if (PlayerPrefs.GetString("StatusUndo") == null)
+        if (PlayerPrefs.GetString("StatusUndo") == string.Empty)
         {
             PlayerPrefs.SetString("StatusUndo", "start");
         }
@@ -29,6 +28,13 @@ public class UndoController : MonoBehaviour
         {
             statusUndo = PlayerPrefs.GetString("StatusUndo");
         }
+    }
+
+    private void OnEnable()
+    {
+        // A hidden panel's countdown stops, so it starts again from the saved deadline when the
+        // panel shows.
+        if (statusUndo == "undo") StatusUndo();
     }
 
     void Start()
@@ -184,12 +190,15 @@ public class UndoController : MonoBehaviour
         gameObject.transform.Find("Time").gameObject.SetActive(true);
         gameObject.transform.Find("Undo").gameObject.SetActive(true);
         gameObject.transform.Find("BlockUndo").gameObject.SetActive(false);
-        // Each call starts a new countdown coroutine without stopping any earlier one.
+        // An earlier countdown is stopped, so only the one for the latest deadline locks undo.
+        StopAllCoroutines();
         StartCoroutine(TimeIsBlocked(ThoiGianConLai()));
     }
 
     private void StatusStart()
     {
+        // No countdown runs in the start state.
+        StopAllCoroutines();
         gameObject.transform.Find("UnlockUndo").gameObject.SetActive(true);
         gameObject.transform.Find("Time").gameObject.SetActive(false);
         gameObject.transform.Find("Undo").gameObject.SetActive(false);

@@ -235,6 +235,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 
     public class Transform : Component, IEnumerable
@@ -449,7 +450,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && b.enabledNow)
                 {
                     b.enabledNow = false;
-                    foreach (Coroutine r in coroutines) if (r.owner == b) r.done = true;
+                    StopCoroutines(b);
                 }
             foreach (Transform t in go.transform.children.ToArray())
                 if (t.gameObject.activeSelfValue) Sleep(t.gameObject);
@@ -465,6 +466,11 @@ namespace UnityEngine
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
             }
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine r in coroutines) if (r.owner == owner) r.done = true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

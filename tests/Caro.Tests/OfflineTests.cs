@@ -56,8 +56,20 @@ public class OfflineTests : SceneTest
         Do("cell 2 2", "wait 2", "tap UndoPanel OnTouchedButtonUndo");
         Assert.Equal("...\n...\n...", Host.Board());
 
-        Do("wait 120");
+        // Unlocking again starts the window anew, and a restart goes on in the state it left.
+        Do("wait 30", "tap UndoPanel Undo", "wait 100");
+        Assert.True(Find("UndoPanel/Undo").activeSelf);
+        Host = new Host(false);
+        Do("tap ScreenLogin OnButtonPlayOffline", "wait 1", "tap Map1 GamePLayScene", "wait 1");
+        Assert.True(Find("UndoPanel/Undo").activeSelf);
+
+        // The window runs on after the panel was hidden between two games.
+        Do(XWinsOn3x3);
+        Do("tap GameOver BackToMenu", "wait 1", "tap Map1 GamePLayScene", "wait 121");
         Assert.True(Find("UndoPanel/BlockUndo").activeSelf);
         Assert.False(Find("UndoPanel/Undo").activeSelf);
+        Host = new Host(false);
+        Do("tap ScreenLogin OnButtonPlayOffline", "wait 1", "tap Map1 GamePLayScene", "wait 1");
+        Assert.True(Find("UndoPanel/BlockUndo").activeSelf);
     }
 }
