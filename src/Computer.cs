@@ -1054,6 +1054,9 @@ public class Computer : MonoBehaviour
             {
                 switch (code)
                 {
+                    case "oo":
+                        temp = 1000;
+                        break;
                     case "xx":
                         temp = 500;
                         break;

@@ -43,6 +43,11 @@ public class OfflineTests : SceneTest
         Assert.Equal(3, BoardController.instance.score);
         Do(XWinsOn3x3);
         Assert.Equal("Xxo\nXoo\nX..", Host.Board());
+
+        // Medium: the computer takes its own win rather than block X's pair.
+        Do("tap GameOver BackToMenu", "wait 1", "tap ScreenPlayOffline ShowCustom", "wait 1", "tap DropdownMap SetMap 0", "tap DropdownMode SetMode 1", "wait 0.1", "tap Custom Create", "wait 1");
+        Do("cell 1 1", "wait 2", "cell 0 1", "wait 2", "cell 0 0", "wait 2");
+        Assert.Equal("xx.\n.x.\nOOO", Host.Board());
     }
 
     [Fact]
