@@ -18,7 +18,7 @@ public class MessageController : MonoBehaviour
     public bool isMoveUp = false;
     public bool isMoveDown = false;
     public float timeMove = 0;
-    Vector3 contentPos = new Vector3();
+    public Vector3 contentPos = new Vector3();
     float heightNextMessage = 0;
     /// <summary>
     /// Only the first instance to wake is stored. Later copies still run but cannot be reached
@@ -43,13 +43,16 @@ public class MessageController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Focusing the text field while the chat bar sits above its rest position (y above 1)
-        // starts the slide back down.
+        // Focusing the text field while the emoticon panel is open and the chat bar sits above its
+        // rest position (y above 1) starts the slide back down, as the emo button does.
         if (TfChat.isFocused)
         {
-            if (Chat.transform.localPosition.y > 1f)
+            if (Chat.transform.localPosition.y > 1f && isEmoOn)
             {
+                contentPos = ContentMessage.transform.localPosition;
+                timeMove = 0;
                 isMoveDown = true;
+                isEmoOn = false;
             }
         }
 
@@ -184,12 +187,14 @@ public class MessageController : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the stacking height so the next row starts at the top. Destroy takes effect at the
-    /// end of the frame.
+    /// Resets the stacking height, the content's height and its scroll offset so the next row
+    /// starts at the top. Destroy takes effect at the end of the frame.
     /// </summary>
     public void DestroyAllItems()
     {
         heightNextMessage = 0;
+        ContentMessage.GetComponent<RectTransform>().sizeDelta = new Vector2(ContentMessage.GetComponent<RectTransform>().sizeDelta.x, 0);
+        ContentMessage.transform.localPosition = Vector3.zero;
         foreach (Transform child in ContentMessage.transform)
         {
             Destroy(child.gameObject);

@@ -94,7 +94,29 @@ public class OnlineJobsTests : OnlineTest
         Assert.Contains("emo: Name: Guest1: ; Image: Emo05", ShowsWithin("Emo05"));
         Do("wait 1");
         Assert.Equal(0, Find("ScreenMessage/Duoi/Chat").transform.localPosition.y);
-        Assert.Equal(2, Find("ScreenMessage/Trai/Board/ListText/Content").transform.childCount);
+        Transform content = Find("ScreenMessage/Trai/Board/ListText/Content").transform;
+        Assert.Equal(2, content.childCount);
+        Assert.Equal(0, content.localPosition.y);
+
+        // Focusing the field slides an open panel down as the emo button does.
+        Transform bar = Find("ScreenMessage/Duoi/Chat").transform;
+        Do("tap ScreenMessage OnButtonEmo", "wait 1");
+        bar.Find("InputChat").GetComponent<UnityEngine.UI.InputField>().isFocused = true;
+        Do("wait 1");
+        bar.Find("InputChat").GetComponent<UnityEngine.UI.InputField>().isFocused = false;
+        Assert.Equal(0, content.localPosition.y);
+        Do("tap ScreenMessage OnButtonEmo", "wait 1");
+        Assert.Equal(350, bar.localPosition.y);
+        Do("tap ScreenMessage OnButtonEmo", "wait 1");
+
+        // Rows that pushed the list up are gone with Back: the next one is at the top, in view.
+        for (int i = 0; i < 8; i++) Do("type InputChat " + new string('a', 150) + i, "tap ScreenMessage OnButtonSendChat");
+        ShowsWithin("a7");
+        Assert.True(content.localPosition.y > 0);
+        Do("tap ScreenMessage OnButtonBack", "wait 0.5", "tap ScreenMain OnButtonMessage", "wait 0.5", "type InputChat hi", "tap ScreenMessage OnButtonSendChat");
+        ShowsWithin("TextContent: hi");
+        Assert.Equal(0, content.localPosition.y);
+        Assert.Equal(24, content.GetComponent<RectTransform>().sizeDelta.y);
     }
 
     [Fact]
