@@ -177,9 +177,11 @@ public class ChatController : MonoBehaviour {
     }
     public void DestroyAllItems()
     {
-        // The next row starts at the top again. Destroy removes the children at the end of the
-        // frame.
+        // The next row starts at the top again, in an empty content back at its place. Destroy
+        // removes the children at the end of the frame.
         heightNextMessage = 0;
+        Content.GetComponent<RectTransform>().sizeDelta = new Vector2(Content.GetComponent<RectTransform>().sizeDelta.x, 0);
+        Content.transform.localPosition = Vector3.zero;
         foreach (Transform child in Content.transform)
         {
             Destroy(child.gameObject);

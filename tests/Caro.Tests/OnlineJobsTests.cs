@@ -80,6 +80,15 @@ public class OnlineJobsTests : OnlineTest
         Do("tap PopupChatLog ClosePopupChatlog", "tap ScreenGame ShowProfile 1", "wait 0.5");
         Assert.Contains("popup PopupProfile\n  Profile: TextTitle: ", Host.Show());
         Assert.Contains("TextName: Bot", Host.Show());
+
+        // The next match's chat box starts empty, back at its place.
+        Transform box = Find("ScreenGame/Chat/Content").transform;
+        Assert.True(box.localPosition.y > 0);
+        Do("tap PopupProfile ClosePopup", "tap ScreenGame OnButtonBack", "wait 0.5", "tap PopupConfirm OnButtonYes");
+        ShowsWithin("popup PopupUpdateEarning");
+        Do("tap PopupUpdateEarning ClosePopup", "tap ScreenLobby FindMatch");
+        Host.WaitUntil(() => Host.Show().StartsWith("screen ScreenGame") && BoardController.instance.CanTouch, 60);
+        Assert.Equal(0, box.localPosition.y);
     }
 
     [Fact]
