@@ -29,6 +29,8 @@ public class ClientController : MonoBehaviour
 
     public void UpdateInfo(CGameClient GameClient)
     {
+        // A download still running for the earlier info must not overwrite this avatar.
+        StopAllCoroutines();
 
         // TitleId indexes listKhungs directly and must be within its range.
         imgKhung.sprite = listKhungs[GameClient.TitleId];
@@ -53,6 +55,8 @@ public class ClientController : MonoBehaviour
     }
 
     public void UpdateInfo1(int avatarId,int titleId,string realName, string countryCode, string avatarUrl) {
+        // A download still running for the earlier info must not overwrite this avatar.
+        StopAllCoroutines();
         imgKhung.sprite = listKhungs[titleId];
         Name.text = realName;      
         if (countryCode != string.Empty)

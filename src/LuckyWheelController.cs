@@ -247,7 +247,6 @@ public class LuckyWheelController : MonoBehaviour
         if (isSpin == true)
             return;
         SoundController.instance.PlaySoundClick();
-        SoundController.instance.PlaySoundSpin();
 
         // ReceiveGift 1 means today's spin is used. It is set to 1 locally right after the
         // request, so a second press is refused without waiting for the server.
@@ -256,6 +255,7 @@ public class LuckyWheelController : MonoBehaviour
             CGui.Instance.ShowPopupOk("Out of move!");
             return;
         }
+        SoundController.instance.PlaySoundSpin();
         CPacketHandler.Instance.RequestFreeXu();
         isSpin = true;
         time = 0;

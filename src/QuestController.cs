@@ -85,6 +85,7 @@ public class QuestController : MonoBehaviour
         }
         SoundController.instance.PlaySoundClick();
         DestroyAllRecents(LifeTimeContent);
+        DestroyAllRecents(LifeTimeQuest.transform.Find("Focus").gameObject);
         DailyQuest.SetActive(true);
         LifeTimeQuest.SetActive(false);
         ListCheck.RemoveRange(0, ListCheck.Count);
@@ -106,6 +107,7 @@ public class QuestController : MonoBehaviour
         }
         SoundController.instance.PlaySoundClick();
         DestroyAllRecents(DailyContent);
+        DestroyAllRecents(DailyQuest.transform.Find("Focus").gameObject);
         ListCheck.RemoveRange(0, ListCheck.Count);
         ListNoCheck.RemoveRange(0, ListNoCheck.Count);
         DailyQuest.SetActive(false);
