@@ -18,7 +18,7 @@ public class MessageController : MonoBehaviour
     public bool isMoveUp = false;
     public bool isMoveDown = false;
     public float timeMove = 0;
-    public Vector3 contentPos = new Vector3();
+    Vector3 contentPos = new Vector3();
     float heightNextMessage = 0;
     /// <summary>
     /// Only the first instance to wake is stored. Later copies still run but cannot be reached
@@ -49,7 +49,6 @@ public class MessageController : MonoBehaviour
         {
             if (Chat.transform.localPosition.y > 1f && isEmoOn)
             {
-                contentPos = ContentMessage.transform.localPosition;
                 timeMove = 0;
                 isMoveDown = true;
                 isEmoOn = false;
@@ -76,6 +75,8 @@ public class MessageController : MonoBehaviour
 
         if (isMoveDown)
         {
+            // Every slide down starts (timeMove 0) from where the list is at that moment.
+            if (timeMove == 0) contentPos = ContentMessage.transform.localPosition;
             if (timeMove >= 1f)
             {
                 isMoveDown = false;

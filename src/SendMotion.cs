@@ -29,7 +29,6 @@ public class SendMotion : MonoBehaviour {
             // Closes the message screen's emote panel before sending.
             CGui.Instance.Screens.transform.Find("ScreenMessage").GetComponent<MessageController>().isMoveDown = true;
             CGui.Instance.Screens.transform.Find("ScreenMessage").GetComponent<MessageController>().timeMove = 0;
-            CGui.Instance.Screens.transform.Find("ScreenMessage").GetComponent<MessageController>().contentPos = CGui.Instance.Screens.transform.Find("ScreenMessage").GetComponent<MessageController>().ContentMessage.transform.localPosition;
             CGui.Instance.Screens.transform.Find("ScreenMessage").GetComponent<MessageController>().isEmoOn = false;
             CPacketHandler.Instance.RequestMessageChat("#" + this.gameObject.name);
         }

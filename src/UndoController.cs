@@ -30,14 +30,8 @@ public class UndoController : MonoBehaviour
         }
     }
 
-    private void OnEnable()
-    {
-        // A hidden panel's countdown stops, so it starts again from the saved deadline when the
-        // panel shows.
-        if (statusUndo == "undo") StatusUndo();
-    }
-
-    void Start()
+    // Runs each time the panel is shown, since a hidden panel's countdown stops.
+    void OnEnable()
     {
         if (statusUndo == "undo")
         {
