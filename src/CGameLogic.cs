@@ -90,8 +90,8 @@ public class CGameLogic
             ChairStage.Add(this.CHAIR_EMPTY);
         }
 
-        Me = (null);
-        Owner = (null);
+        Me = null;
+        Owner = null;
 
         Turn = null;
         
@@ -108,7 +108,7 @@ public class CGameLogic
                 GameClient.ResetData();
             }
         }
-        Turn = (null);
+        Turn = null;
     }
     /// <summary>
     /// Returns the chair index, or -1 when Chair is outside 0..MaxClient-1. Re-adding an occupied

@@ -62,7 +62,7 @@ public class CPacket
     public void WriteString(string Value, int MaxLength)
     {
         for (int i = BufferLength; i < BufferLength + MaxLength; i++)
-            PacketBuffer[i] = (byte)0;
+            PacketBuffer[i] = 0;
         byte[] ByteArray = Encoding.UTF8.GetBytes(Value);
         Array.Copy(ByteArray, 0, PacketBuffer, BufferLength, Math.Min(ByteArray.Length, Math.Max(MaxLength, 0)));
         BufferLength += MaxLength;

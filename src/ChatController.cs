@@ -68,7 +68,7 @@ public class ChatController : MonoBehaviour {
 
     public void CreateGameNotification(string content)
     {
-        GameObject go = Instantiate(SampleChat) as GameObject;
+        GameObject go = Instantiate(SampleChat);
         go.transform.SetParent(Content.transform);
         go.transform.Find("Name").GetComponentInChildren<Text>().text = string.Empty;
         go.transform.Find("TextContent").GetComponentInChildren<Text>().text = content;
@@ -89,7 +89,7 @@ public class ChatController : MonoBehaviour {
     }
     public void CreateGameMessage(string nameClient, string message)
     {
-        GameObject go = Instantiate(SampleChat) as GameObject;
+        GameObject go = Instantiate(SampleChat);
         go.transform.SetParent(Content.transform);
         go.transform.Find("Name").GetComponentInChildren<Text>().text = nameClient;
         // Message rows sit 6 units higher than notification rows.

@@ -33,7 +33,7 @@ public class EmotionController : MonoBehaviour {
         // matching the two-digit index ChatController parses.
         for (int i = 0; i <28; i++)
         {
-            GameObject emote = (GameObject)Instantiate(EmotionSample);
+            GameObject emote = Instantiate(EmotionSample);
             emote.transform.SetParent(ObjectEmotion.transform);
             if (i < 10)
             {
@@ -42,7 +42,7 @@ public class EmotionController : MonoBehaviour {
             else emote.name = "Emo" + i;
             emote.transform.GetComponentInChildren<Image>().sprite = Emotions[i];
             // Seven per row. i = 9 lands at column 2, row 1: (StartX + 2·SpaceX, StartY − SpaceY).
-            emote.transform.localPosition = new Vector3(StartX + SpaceX * (i % 7), (StartY) - (SpaceY * (i / 7)), 0);
+            emote.transform.localPosition = new Vector3(StartX + SpaceX * (i % 7), StartY - (SpaceY * (i / 7)), 0);
             emote.transform.localScale = Vector3.one;
         }
     }

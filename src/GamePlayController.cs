@@ -180,23 +180,23 @@ public class GamePlayController : MonoBehaviour
     public void unPlaceMove(Point point)
     {
         //Đặt trạng thái của Đường dẫn Cell_Empty thành Active
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("Empty").gameObject.SetActive(true);
+        BoardController.chessBoard[point.y][point.x].transform.Find("Empty").gameObject.SetActive(true);
         //Đặt trạng thái của Đường dẫn Cell_Sang thành Active
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Sang").gameObject.SetActive(true);
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("o").Find("Sang").gameObject.SetActive(true);
+        BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Sang").gameObject.SetActive(true);
+        BoardController.chessBoard[point.y][point.x].transform.Find("o").Find("Sang").gameObject.SetActive(true);
         //Đặt trạng thái của Đường dẫn Cell_Toi thành Inactive
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Toi").gameObject.SetActive(false);
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("o").Find("Toi").gameObject.SetActive(false);
+        BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Toi").gameObject.SetActive(false);
+        BoardController.chessBoard[point.y][point.x].transform.Find("o").Find("Toi").gameObject.SetActive(false);
         //Đặt Vị Trí của Đường dẫn Cell_Sang trở về ban đầu
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Sang").Find("Xuoi").localPosition = BoardController.instance.xuoi[BoardController.cell - 3];
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Sang").Find("Nguoc").localPosition = BoardController.instance.nguoc[BoardController.cell - 3];
+        BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Sang").Find("Xuoi").localPosition = BoardController.instance.xuoi[BoardController.cell - 3];
+        BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Sang").Find("Nguoc").localPosition = BoardController.instance.nguoc[BoardController.cell - 3];
         //Đặt Giá Trị cho mask (Hình Tròn Hiệu Ứng) về trạng thái chưa xuất hiện Hình Tròn Hiệu Ứng
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("o").Find("Sang").Find("mask").gameObject.GetComponent<Image>().fillAmount = 0;
+        BoardController.chessBoard[point.y][point.x].transform.Find("o").Find("Sang").Find("mask").gameObject.GetComponent<Image>().fillAmount = 0;
         //Đặt trạng thái của Đường dẫn Cell_x thành Inactive 
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").gameObject.SetActive(false);
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("o").gameObject.SetActive(false);
+        BoardController.chessBoard[point.y][point.x].transform.Find("x").gameObject.SetActive(false);
+        BoardController.chessBoard[point.y][point.x].transform.Find("o").gameObject.SetActive(false);
         //Xóa dấu theo giá trị truyền vào
-        BoardController.chessBoard[(int)point.y][(int)point.x].GetComponentInChildren<Text>().text = string.Empty; 
+        BoardController.chessBoard[point.y][point.x].GetComponentInChildren<Text>().text = string.Empty; 
     }
 
     /// <summary>
@@ -314,22 +314,22 @@ public class GamePlayController : MonoBehaviour
     public void placeMove(Point point, string mark)
     {
         //Đặt trạng thái của Đường dẫn Cell_Empty thành Inactive
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("Empty").gameObject.SetActive(false);
+        BoardController.chessBoard[point.y][point.x].transform.Find("Empty").gameObject.SetActive(false);
         //Đặt trạng thái của Đường dẫn Cell_X Hoặc Cell_O thành Active(phụ thuộc vào Tham Số "mark" truyền vào)
-        BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find(mark).gameObject.SetActive(true);
+        BoardController.chessBoard[point.y][point.x].transform.Find(mark).gameObject.SetActive(true);
         //Set Giá Trị cho Text (Demo)
-        BoardController.chessBoard[(int)point.y][(int)point.x].GetComponentInChildren<Text>().text = mark;
+        BoardController.chessBoard[point.y][point.x].GetComponentInChildren<Text>().text = mark;
         //Nếu Giá Trị mark là "o thì chạy dòng lệnh cho phép Hình Tròn Hiệu Ứng xuất hiện", ngược lại thì "Đặt Vị Tí của Đường dẫn Cell_Sang về vị trí Zero"
         if (mark == "o")
         {
             // The o appears as a full circle at once (fill 1), without the fill animation.
-            BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("o").Find("Sang").Find("mask").gameObject.GetComponent<Image>().fillAmount = 1;
+            BoardController.chessBoard[point.y][point.x].transform.Find("o").Find("Sang").Find("mask").gameObject.GetComponent<Image>().fillAmount = 1;
         }
         else
         {
             // The x strokes are snapped to their end position at zero.
-            BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Sang").Find("Xuoi").localPosition = Vector3.zero;
-            BoardController.chessBoard[(int)point.y][(int)point.x].transform.Find("x").Find("Sang").Find("Nguoc").localPosition = Vector3.zero;
+            BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Sang").Find("Xuoi").localPosition = Vector3.zero;
+            BoardController.chessBoard[point.y][point.x].transform.Find("x").Find("Sang").Find("Nguoc").localPosition = Vector3.zero;
         }
     }
 

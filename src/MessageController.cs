@@ -184,7 +184,7 @@ public class MessageController : MonoBehaviour
         index = -1;
         if (message == null || message.Length <= 4 || message.Remove(message.Length - 2, 2) != "#Emo") return false;
         if (!int.TryParse(message.Substring(message.Length - 2), out index)) return false;
-        return index >= 0 && index < ((System.Collections.ICollection)EmotionController.instance.Emotions).Count;
+        return index >= 0 && index < EmotionController.instance.Emotions.Count;
     }
 
     /// <summary>

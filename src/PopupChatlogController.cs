@@ -122,7 +122,7 @@ public class PopupChatlogController : MonoBehaviour
         index = -1;
         if (message == null || message.Length <= 4 || message.Remove(message.Length - 2, 2) != "#Emo") return false;
         if (!int.TryParse(message.Substring(message.Length - 2), out index)) return false;
-        return index >= 0 && index < ((System.Collections.ICollection)EmotionController.instance.Emotions).Count;
+        return index >= 0 && index < EmotionController.instance.Emotions.Count;
     }
 
     public void CreateGameMessage(string nameClient, string message) {

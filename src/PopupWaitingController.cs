@@ -32,7 +32,7 @@ public class PopupWaitingController : MonoBehaviour
     void Update()
     {
         // Spins the image clockwise at 15 degrees per second, independent of frame rate.
-        img.transform.Rotate(0f, 0f, (((-Time.deltaTime) * 15f)));
+        img.transform.Rotate(0f, 0f, -Time.deltaTime * 15f);
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ public class ScreenProfileController : MonoBehaviour
         if (total != 0)
         {
             // The cast truncates rather than rounds: 2 wins out of 3 shows 66%.
-            Stat.transform.Find("Winrate").Find("TextNumber").GetComponent<UnityEngine.UI.Text>().text = (int)(((double)win / (total * 1.0)) * 100) + "%";
+            Stat.transform.Find("Winrate").Find("TextNumber").GetComponent<UnityEngine.UI.Text>().text = (int)((double)win / total * 100) + "%";
         }
         else
         {
