@@ -238,8 +238,7 @@ public class BoardController : MonoBehaviour
     /// </summary>
     public GameObject NewChessBox()
     {
-        GameObject chessBox = Instantiate(this.chessBox[cellNumber - 3], Vector3.zero, Quaternion.identity);
-        return chessBox;
+        return Instantiate(chessBox[cellNumber - 3], Vector3.zero, Quaternion.identity);
     }
 
     /// <summary>

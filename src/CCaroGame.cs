@@ -37,8 +37,7 @@ public class CCaroGame : CGameLogic
         // scratch on every Create.
         for (int i = 0; i < 121; i++)
         {
-            int value = -1;
-            BoardArray.Add(value);
+            BoardArray.Add(-1);
         }
     }
 
@@ -313,8 +312,7 @@ public class CCaroGame : CGameLogic
             BoardArray.RemoveAt(0);
         for (int i = 0; i < 121; i++)
         {
-            int value = -1;
-            BoardArray.Add(value);
+            BoardArray.Add(-1);
         }
     }
 }

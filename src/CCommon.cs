@@ -341,13 +341,11 @@ public class CCommon {
 	/// order. Any change here must match BytesToInt and the server side.
 	/// </summary>
 	public static byte[] IntToBytes(int Value) {
-		byte[] ret = BitConverter.GetBytes(Value);
-		return ret;
+		return BitConverter.GetBytes(Value);
 	}
 
 	public static byte[] DoubleToBytes(double Value) {
-		byte[] ret = BitConverter.GetBytes(Value);
-		return ret;
+		return BitConverter.GetBytes(Value);
 	}
 
 	/// <summary>

@@ -435,10 +435,8 @@ public class CPacketHandler
 	public void ProcessRename (CPacket Packet){
 		int ret = Packet.ReadIntAt(0);
 		string realName = Packet.ReadString(30);
-		string alertText = string.Empty;
 		if(ret == 3){
-			alertText = "Invalid name";
-			CGui.Instance.ShowPopupOk(alertText);
+			CGui.Instance.ShowPopupOk("Invalid name");
 		}else{
 			CLobby.Instance.Me.RealName = realName;
 			CGui.Instance.UpdateProfile();
@@ -1057,10 +1055,7 @@ public class CPacketHandler
 			CLobby.Instance.Me.TitleName = TitleName;
 			CLobby.Instance.Me.ExpPre = ExpPre;
 			if(Avatar != string.Empty){
-				string avatar = string.Empty;
-				avatar += Avatar;
-				
-				CLobby.Instance.Me.Avatar = avatar;
+				CLobby.Instance.Me.Avatar = Avatar;
 			}
 			CGlobal.ClientStage = CCommon.CS_LOBBY;
 			if (!CGlobal.IsTournament) {

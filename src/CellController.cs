@@ -48,8 +48,7 @@ public class CellController : MonoBehaviour
     /// </summary>
     public void PutCell(int x, int y, int Value)
     {
-        Point point;
-        point = new Point();
+        Point point = new Point();
         point.y = x;
         point.x = y;
         BoardController.instance.currentPoint = point;
@@ -147,13 +146,11 @@ public class CellController : MonoBehaviour
     /// </summary>
     Point GetBoxPoint(GameObject box)
     {
-        Point point;
-        point = new Point();
-        int a;
-        int.TryParse(box.tag, out a);
-        point.y = (a);
-        int b = BoardController.chessBoard[a].IndexOf(box);
-        point.x = b;
+        Point point = new Point();
+        int row;
+        int.TryParse(box.tag, out row);
+        point.y = row;
+        point.x = BoardController.chessBoard[row].IndexOf(box);
         return point;
     }
 

@@ -35,9 +35,7 @@ public class Computer : MonoBehaviour
                 if (BoardController.chessBoard[i][j].GetComponentInChildren<Text>().text == "0" && !CatTia(i, j))
                 {
                     BoxValue box = new BoxValue();
-                    int value;
-
-                    value = FindHorizontal(i, j, mark) + FindVertical(i, j, mark) +
+                    int value = FindHorizontal(i, j, mark) + FindVertical(i, j, mark) +
                         FindMainDiagonal(i, j, mark) + FindSubDiagonal(i, j, mark);
                     // The max is taken over all candidates before filtering, so the second pass
                     // can keep every cell equal to it.

@@ -41,8 +41,7 @@ public class ProfileController : MonoBehaviour
         TextTitle.text = CLobby.Instance.Me.TitleName;
         // The * 1.0f forces floating-point division, so partial progress is not cut to 0. E.g. Exp
         // 150, ExpPre 100, ExpNext 300 gives 50 / 200 = 0.25 of the bar.
-        float amount = (CLobby.Instance.Me.Exp - CLobby.Instance.Me.ExpPre) / ((CLobby.Instance.Me.ExpNext - CLobby.Instance.Me.ExpPre) * 1.0f);
-        FillLevel.fillAmount = amount;
+        FillLevel.fillAmount = (CLobby.Instance.Me.Exp - CLobby.Instance.Me.ExpPre) / ((CLobby.Instance.Me.ExpNext - CLobby.Instance.Me.ExpPre) * 1.0f);
         string nameFlag = "flag_" + CLobby.Instance.Me.CountryCode;
         // List.Find returns null when no sprite is named "flag_" plus the country code.
         ImageFlag.sprite = Flags.Find(i => i.name == nameFlag);
@@ -68,8 +67,7 @@ public class ProfileController : MonoBehaviour
         TextLevel.GetComponent<Text>().text = "" + GameClient.Level;
         TextTitle.text = GameClient.Title;
         Debug.Log("exp pre = " + GameClient.ExpPrev + ", exp = " + GameClient.Exp + ", exp nect = " + GameClient.ExpNext);
-        float amount = (GameClient.Exp - GameClient.ExpPrev) / ((GameClient.ExpNext - GameClient.ExpPrev) * 1.0f);
-        FillLevel.fillAmount = amount;
+        FillLevel.fillAmount = (GameClient.Exp - GameClient.ExpPrev) / ((GameClient.ExpNext - GameClient.ExpPrev) * 1.0f);
         string nameFlag = "flag_" + GameClient.CountryCode;
         ImageFlag.sprite = Flags.Find(i => i.name == nameFlag);
         if (GameClient.Avatar == string.Empty)
@@ -88,8 +86,7 @@ public class ProfileController : MonoBehaviour
     /// </summary>
     IEnumerator isDownloading(string url)
     {
-        WWW www;
-        www = new WWW(url);
+        WWW www = new WWW(url);
         yield return www;
 
         Texture2D texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);

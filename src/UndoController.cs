@@ -139,13 +139,10 @@ public class UndoController : MonoBehaviour
 
     private float ThoiGianConLai()
     {
-        float time = 0;
         currentDateTime = System.DateTime.Now;
         timeUntilBlock = GetTimeUntilBlock();
         // Seconds left until the saved deadline; a negative value means it has passed.
-        time = (float)(timeUntilBlock - currentDateTime).TotalSeconds;
-
-        return time;
+        return (float)(timeUntilBlock - currentDateTime).TotalSeconds;
     }
 
     private void SaveTime()
@@ -162,9 +159,7 @@ public class UndoController : MonoBehaviour
     {
         // Throws if the key is missing or in another format, so SaveTime must have run before this
         // is called.
-        DateTime time = DateTime.ParseExact(PlayerPrefs.GetString("TimeUntilBlock"), "MM/d/yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-
-        return time;
+        return DateTime.ParseExact(PlayerPrefs.GetString("TimeUntilBlock"), "MM/d/yyyy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
