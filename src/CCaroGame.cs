@@ -46,25 +46,25 @@ public class CCaroGame : CGameLogic
         // Packet ids not listed here are ignored silently.
         switch (Packet.Id)
         {
-            case 353:
+            case CCommon.MT_CARO_PUT_CELL:
                 ProcessCaroPutCell(Packet);
                 break;
-            case 350:
+            case CCommon.MT_CARO_SET_TURN:
                 ProcessCaroSetTurn(Packet);
                 break;
-            case 351:
+            case CCommon.MT_CARO_GAME_RESULT:
                 ProcessCaroGameResult(Packet);
                 break;
-            case 34:
+            case CCommon.MT_GAME_DATA:
                 ProcessGameData(Packet);
                 break;
-            case 355:
+            case CCommon.MT_CARO_ASK_LOSE:
                 ProcessCaroAskLose(Packet);
                 break;
-            case 357:
+            case CCommon.MT_CARO_ASK_EQUAL:
                 ProcessCaroAskEqual(Packet);
                 break;
-            case 359:
+            case CCommon.MT_CARO_ACCEPT_ASK_EQUAL:
                 ProcessCaroAccepAskEqual(Packet);
                 break;
         }
@@ -145,14 +145,14 @@ public class CCaroGame : CGameLogic
         CGlobal.GameLogic.TimeStage = TimeStage;
         switch (CGlobal.GameLogic.GameStage)
         {
-            case 0:
+            case CCommon.GS_WAITING_ROOM:
             {
                 Debug.Log("Van moi " + TimeStage);
                 CGlobal.GameLogic.ResetData();
                    break;
             }
 
-            case 4:
+            case CCommon.GS_PLAYING:
             {
                    BoardController.instance.ResetSetTurn();
                    GamePlayController.Instance.ResetData();
@@ -166,7 +166,7 @@ public class CCaroGame : CGameLogic
                    ChatController.Instance.CreateGameNotification("Start new game");
                    break;
             }
-            case 5:
+            case CCommon.GS_RESULT:
             {
                    Debug.Log("hien kq = " + TimeStage);
                    break;
@@ -186,9 +186,9 @@ public class CCaroGame : CGameLogic
         // X and Y must be 0..10, otherwise the index falls outside the 121 cells or lands in the
         // wrong row.
         if (DrawCell == 1)
-            BoardArray[Y * 11 + X] = 1; // x
+            BoardArray[Y * CCommon.MAX_COLUMN_CARO + X] = 1; // x
         else
-            BoardArray[Y * 11 + X] = 0; // o
+            BoardArray[Y * CCommon.MAX_COLUMN_CARO + X] = 0; // o
         GamePlayController.Instance.PutCell(X, Y, DrawCell);
     }
 
@@ -278,7 +278,7 @@ public class CCaroGame : CGameLogic
     public void CaroRequestPutCell(int x, int y)
     {
         CPacket Packet = new CPacket();
-        Packet.Create(352);
+        Packet.Create(CCommon.MT_CARO_REQUEST_PUT_CELL);
         Packet.WriteInt(x);
         Packet.WriteInt(y);
         CSocket.Instance.Send(Packet);
@@ -286,20 +286,20 @@ public class CCaroGame : CGameLogic
     public void CaroRequestAskEqual()
     {
         CPacket Packet = new CPacket();
-        Packet.Create(356);
+        Packet.Create(CCommon.MT_CARO_REQUEST_ASK_EQUAL);
         CSocket.Instance.Send(Packet);
     }
     public void CaroRequestAcceptAskEqual(int Mode)
     {
         CPacket Packet = new CPacket();
-        Packet.Create(358);
+        Packet.Create(CCommon.MT_CARO_REQUEST_ACCEPT_ASK_EQUAL);
         Packet.WriteInt(Mode);
         CSocket.Instance.Send(Packet);
     }
     public void CaroRequestAskLose()
     {
         CPacket Packet = new CPacket();
-        Packet.Create(354);
+        Packet.Create(CCommon.MT_CARO_REQUEST_ASK_LOSE);
         CSocket.Instance.Send(Packet);
     }
 

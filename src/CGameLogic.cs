@@ -62,9 +62,9 @@ public class CGameLogic
     public virtual void Create( int AppId, int GameMode, double GoldBet, int ChickenBet, int NumChicken)
     {
         this.AppId = AppId;
-        // MaxClient is set only for AppId 7; for any other id it keeps its previous value, which
+        // MaxClient is set only for the caro app; for any other id it keeps its previous value, which
         // is 0 on a fresh object, so no chairs are made.
-        if(AppId == 7)
+        if(AppId == CCommon.APP_CARO)
             MaxClient =2;
         this.GameId = -1;
         this.GameMode = GameMode;

@@ -296,7 +296,7 @@ public class CGui : MonoBehaviour
         Screens.transform.Find("ScreenGame").GetComponent<EffectScreen>().Show();
         // A match is always the online 11x11, five-in-a-row board, even after an offline game.
         BoardController.instance.isModeOnline = true;
-        BoardController.instance.cellNumber = 11;
+        BoardController.instance.cellNumber = CCommon.MAX_ROW_CARO;
         BoardController.instance.numberToWin = 5;
         BoardController.instance.ShowBoard();
 

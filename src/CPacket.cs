@@ -17,7 +17,7 @@ public class CPacket
     /// <summary>
     /// Fixed 4096-byte buffer; no write or read checks its bounds.
     /// </summary>
-    public byte[] PacketBuffer = new byte[4096];
+    public byte[] PacketBuffer = new byte[CCommon.MAX_BUFFER_LENGTH];
     public CPacket() {
         BufferLength = 0;
         Active = false;

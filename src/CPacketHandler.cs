@@ -324,7 +324,7 @@ public class CPacketHandler
 		int appId = Packet.ReadInt ();
 		int level = Packet.ReadInt();
 		double gold = Packet.ReadDouble();
-		string username = Packet.ReadString(30);
+		string username = Packet.ReadString(CCommon.MAX_USERNAME_LENGTH);
 		int avatarId = Packet.ReadInt();
 		string realname = Packet.ReadString(30);
 		string avatar = Packet.ReadString(256);
@@ -673,7 +673,7 @@ public class CPacketHandler
 		int banker = Packet.ReadInt();
 		int exp = Packet.ReadInt();
 		double gold = Packet.ReadDouble();
-		string username = Packet.ReadString(30);
+		string username = Packet.ReadString(CCommon.MAX_USERNAME_LENGTH);
 		int avatarId = Packet.ReadInt();
 		string realname = Packet.ReadString(30);
 		string avatar = Packet.ReadString(256);
@@ -938,8 +938,8 @@ public class CPacketHandler
 
 	public void ProcessAutoRegister (CPacket Packet){
 			int err = Packet.ReadIntAt(0);
-			string UserName = Packet.ReadString(30);
-			string Password = Packet.ReadString(50);
+			string UserName = Packet.ReadString(CCommon.MAX_USERNAME_LENGTH);
+			string Password = Packet.ReadString(CCommon.MAX_PASSWORD_LENGTH);
 			CCommon.Log("UserName = "+UserName);
 			
 			string alert_text = "Lỗi đăng ký";
@@ -971,7 +971,7 @@ public class CPacketHandler
 		int Exp = Packet.ReadInt();
 		int Ranking = Packet.ReadInt();
 		double Gold = Packet.ReadDouble();
-		string UserName = Packet.ReadString(30);
+		string UserName = Packet.ReadString(CCommon.MAX_USERNAME_LENGTH);
 		string CountryCodeTmp = Packet.ReadString(10);
 		double Xu = Packet.ReadDouble();
 		string RealName = Packet.ReadString(30);
@@ -998,8 +998,8 @@ public class CPacketHandler
 			Coin = Packet.ReadDouble();
 			SafeBalance = Packet.ReadDouble();
 			Email = Packet.ReadString(200);
-			MobileNumber = Packet.ReadString(20);
-			Address = Packet.ReadString (50);
+			MobileNumber = Packet.ReadString(CCommon.MAX_MOBILE_NUMBER_LENGTH);
+			Address = Packet.ReadString (CCommon.MAX_ADDRESS_LENGTH);
 			int Sextmp = Packet.ReadInt();
 			Sex = Packet.ReadInt();
 			Birthday = Packet.ReadString(20);
@@ -1011,7 +1011,7 @@ public class CPacketHandler
 		else {
 			
 			Email = Packet.ReadString(200);
-			MobileNumber = Packet.ReadString(20);
+			MobileNumber = Packet.ReadString(CCommon.MAX_MOBILE_NUMBER_LENGTH);
 			Round = Packet.ReadInt();
 			TournamentStage = Packet.ReadInt();
 			Coin = Packet.ReadDouble();
@@ -1094,11 +1094,11 @@ public class CPacketHandler
 	public void RequestLogin (string UserName, string Password){
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.Login);
-		Packet.WriteString(UserName, 30);
-		Packet.WriteString(Password, 50);
-		Packet.WriteString("iOS", 10); // Device
+		Packet.WriteString(UserName, CCommon.MAX_USERNAME_LENGTH);
+		Packet.WriteString(Password, CCommon.MAX_PASSWORD_LENGTH);
+		Packet.WriteString(CCommon.PLATFORM, 10); // Device
 		Packet.WriteInt (1); // No
-		Packet.WriteString("1.0", 10); // Version
+		Packet.WriteString(CCommon.VERSION, CCommon.MAX_VERSION_LENGTH); // Version
 		Packet.WriteString(CGlobal.DeviceId, 50);
 		Packet.WriteString(CGlobal.DeviceName, 50);
 		
@@ -1113,9 +1113,9 @@ public class CPacketHandler
 
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.AutoRegister);
-		Packet.WriteString("iOS", 10); //Device
+		Packet.WriteString(CCommon.PLATFORM, 10); //Device
 		Packet.WriteInt (1); // No
-		Packet.WriteString("1.0", 10); // Version
+		Packet.WriteString(CCommon.VERSION, CCommon.MAX_VERSION_LENGTH); // Version
 		Packet.WriteString(CGlobal.DeviceId, 50);
 		Packet.WriteString(CGlobal.DeviceName, 50);
 		CSocket.Instance.Send(Packet);
@@ -1174,9 +1174,9 @@ public class CPacketHandler
 		CPacket Packet = new CPacket();
 		Packet.Create(CPacketId.LoginFB);
 		Packet.WriteString(Token, 512);
-		Packet.WriteString("iOS", 10); // Device
+		Packet.WriteString(CCommon.PLATFORM, 10); // Device
 		Packet.WriteInt (1); // No
-		Packet.WriteString("1.0", 10); // Version
+		Packet.WriteString(CCommon.VERSION, CCommon.MAX_VERSION_LENGTH); // Version
 		Packet.WriteString(CGlobal.DeviceId, 50);
 		Packet.WriteString(CGlobal.DeviceName, 50);
 		CSocket.Instance.Send(Packet);

@@ -70,7 +70,7 @@ public sealed class CSocket
 
         // Receive buffer. Its 4096 bytes cap the size of one whole packet, and reads append at
         // BufferLength.
-        this.Buffer = new byte[4096];
+        this.Buffer = new byte[CCommon.MAX_BUFFER_LENGTH];
 
         ConnectType = CT_NONE;
         IsOnConnect = false;
@@ -99,11 +99,11 @@ public sealed class CSocket
             if (Setting[0] != string.Empty) Address = Setting[0];
             if (Setting.Length > 1) Port = int.Parse(Setting[1]);
             Socket = new TcpClient(Address, Port);
-            Socket.ReceiveBufferSize = 4096;
+            Socket.ReceiveBufferSize = CCommon.MAX_BUFFER_LENGTH;
 
             // The read starts before OnConnect runs, so data may be queued before the login
             // request is sent.
-            Socket.GetStream().BeginRead(Buffer, 0, 4096, OnReceive, Socket);
+            Socket.GetStream().BeginRead(Buffer, 0, CCommon.MAX_BUFFER_LENGTH, OnReceive, Socket);
             OnConnect();
         }
         catch (Exception e)
@@ -326,8 +326,8 @@ public sealed class CSocket
                 Packet = new CPacket();
             }
 
-            // Continues filling after any partial frame. The 4096 must match the buffer size.
-            Socket.GetStream().BeginRead(Buffer, BufferLength, 4096 - BufferLength, OnReceive, Socket);
+            // Continues filling after any partial frame.
+            Socket.GetStream().BeginRead(Buffer, BufferLength, CCommon.MAX_BUFFER_LENGTH - BufferLength, OnReceive, Socket);
         }
         catch (Exception e)
         {

@@ -210,31 +210,31 @@ public class GamePlayController : MonoBehaviour
         // second cell steps +1 on both indices; anything else stays 3 (-45°). Later tests override
         // earlier ones.
         int status = 3;
-        if ((ResultList[0] % 11) == ResultList[4] % 11 && ResultList[0] / 11 != ResultList[4] / 11)
+        if ((ResultList[0] % CCommon.MAX_ROW_CARO) == ResultList[4] % CCommon.MAX_ROW_CARO && ResultList[0] / CCommon.MAX_ROW_CARO != ResultList[4] / CCommon.MAX_ROW_CARO)
         {
             status = 1;
         }
-        if ((ResultList[0] / 11) == ResultList[4] / 11 && (ResultList[0] % 11) != ResultList[4] % 11)
+        if ((ResultList[0] / CCommon.MAX_ROW_CARO) == ResultList[4] / CCommon.MAX_ROW_CARO && (ResultList[0] % CCommon.MAX_ROW_CARO) != ResultList[4] % CCommon.MAX_ROW_CARO)
         {
             status = 0;
         }
-        if ((ResultList[0] % 11) + 1 == (ResultList[1] % 11) && (ResultList[0] / 11) + 1 == ResultList[1] / 11)
+        if ((ResultList[0] % CCommon.MAX_ROW_CARO) + 1 == (ResultList[1] % CCommon.MAX_ROW_CARO) && (ResultList[0] / CCommon.MAX_ROW_CARO) + 1 == ResultList[1] / CCommon.MAX_ROW_CARO)
         {
             status = 2;
         }
         // The first winning cell's mark text is used below as a child name, so it must equal the
         // name of its "x" or "o" child exactly.
-        string playerMark = BoardController.chessBoard[ResultList[0] % 11][ResultList[0] / 11].transform.Find("markValue").GetComponent<Text>().text;
+        string playerMark = BoardController.chessBoard[ResultList[0] % CCommon.MAX_ROW_CARO][ResultList[0] / CCommon.MAX_ROW_CARO].transform.Find("markValue").GetComponent<Text>().text;
         PlayerWin = playerMark;
         for (int i = 0; i < ResultList.Count; i++)
         {
-            int x = ResultList[i] % 11;
-            int y = ResultList[i] / 11;
+            int x = ResultList[i] % CCommon.MAX_ROW_CARO;
+            int y = ResultList[i] / CCommon.MAX_ROW_CARO;
             BoardController.chessBoard[x][y].transform.Find(playerMark).Find("Toi").gameObject.SetActive(true);
             BoardController.chessBoard[x][y].transform.Find(playerMark).Find("Sang").gameObject.SetActive(false);
         }
         // The line is centred on the third listed cell, the middle of a run of five.
-        DrawLineWin(ResultList[2] % 11, ResultList[2] / 11, status);
+        DrawLineWin(ResultList[2] % CCommon.MAX_ROW_CARO, ResultList[2] / CCommon.MAX_ROW_CARO, status);
 
     }
 
@@ -302,8 +302,8 @@ public class GamePlayController : MonoBehaviour
     public void PutCellWhileDis(int vt, int Type)
     {
         Point point = new Point();
-        point.y = vt % 11;
-        point.x = vt / 11;
+        point.y = vt % CCommon.MAX_ROW_CARO;
+        point.x = vt / CCommon.MAX_ROW_CARO;
         if (Type == 0)
             placeMove(point, "x");
         else

@@ -56,19 +56,19 @@ public class PopupConfirmController : MonoBehaviour
     public void OnButtonYes()
     {
         SoundController.instance.PlaySoundClick();
-        // Id 1 logs out: it resets the login flags, closes the socket, collapses the background
-        // and returns to login. Id 3 asks to quit the game behind a loading popup. Any other Id
-        // makes Yes do nothing.
+        // YN_EXIT logs out: it resets the login flags, closes the socket, collapses the background
+        // and returns to login. YN_QUIT_GAME asks to quit the game behind a loading popup. Any
+        // other Id makes Yes do nothing.
         switch (Id)
         {
-            case 1:
+            case CCommon.YN_EXIT:
                 CGlobal.IsFirstLogin = true;
-                CGlobal.ClientStage = 0;
+                CGlobal.ClientStage = CCommon.CS_BEFORE_LOGIN;
                 CSocket.Instance.Close();
                 transform.Find("Background").localScale = Vector3.zero;
                 CGui.Instance.ShowLogin();
                 break;
-            case 3:
+            case CCommon.YN_QUIT_GAME:
                 CGui.Instance.ShowPopupLoading("Loading");
                 CPacketHandler.Instance.RequestQuitGame();
                 break;
