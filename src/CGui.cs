@@ -194,7 +194,7 @@ public class CGui : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides nothing and activates nothing. It relies on ShowPopupEndGame1 having already activated
+    /// Hides nothing and activates nothing. It relies on PreparePopupEndGame having already activated
     /// PopupEndgame at scale zero, and only restores the scale and runs the effect.
     /// </summary>
     public void ShowPopupEndGame()
@@ -206,7 +206,7 @@ public class CGui : MonoBehaviour
 	
 	
 	// hieu ung
-	public void ShowPopupEndGame1()
+	public void PreparePopupEndGame()
     {
         HideAllPopup();
         Popups.SetActive(true);
@@ -338,13 +338,13 @@ public class CGui : MonoBehaviour
     public void OnGameChat(CGameClient GameClient, string Message)
     {
         SoundController.instance.PlaySoundNotification();
-        string NameCLient = GameClient.RealName;
-        ChatController.Instance.CreateGameMessage(NameCLient + ": ", Message);
+        string ClientName = GameClient.RealName;
+        ChatController.Instance.CreateGameMessage(ClientName + ": ", Message);
         // While the chat log popup is open, the line is also written there. ListMessages is then
         // cleared so OnButtonEnterChat does not copy these rows again.
         if (Popups.transform.Find("PopupChatLog").gameObject.activeInHierarchy == true)
         {
-            PopupChatlogController.Instance.CreateGameMessage(NameCLient + ": ", Message);
+            PopupChatlogController.Instance.CreateGameMessage(ClientName + ": ", Message);
             ChatController.Instance.ListMessages.Clear();
         }
         // The local player's messages go to ChatClient1 with flag 0 and everyone else's to

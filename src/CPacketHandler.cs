@@ -338,7 +338,7 @@ public class CPacketHandler
 		Debug.Log("ava bot id = "+avatarId);
 		SoundController.instance.DestroySoundAt("Find");
 		SoundController.instance.PlaySoundTing();
-		CreateGameController.Instance.clients[1].GetComponent<ClientController>().UpdateInfo1(avatarId,titleId,realname,countryCode,avatar);
+		CreateGameController.Instance.clients[1].GetComponent<ClientController>().UpdateInfo(avatarId,titleId,realname,countryCode,avatar);
 		CreateGameController.Instance.waitOpponent = false;
 	}
 	public void ProcessCancelPlay (CPacket Packet){
@@ -366,13 +366,13 @@ public class CPacketHandler
 		}
 	}
 	public void ProcessUserDetailInfo (CPacket Packet){
-		int n = Packet.ReadIntAt(0);
+		int appId = Packet.ReadIntAt(0);
 		int TotalWin = Packet.ReadInt();
 		int TotalLost = Packet.ReadInt();
 		int TotalGame = Packet.ReadInt();
 		int Achievement = Packet.ReadInt();
 		ScreenProfileController.instance.UpdateStar(TotalWin,TotalLost,TotalGame,Achievement);
-		Debug.Log("AppId = "+n);
+		Debug.Log("AppId = "+appId);
 		Debug.Log("Win = "+TotalWin+" Lost = "+TotalLost+" Total = "+TotalGame+" Achievements = "+Achievement);
 	}
 	
@@ -535,12 +535,12 @@ public class CPacketHandler
 		
 	}
 	public void ProcessTopUsers (CPacket Packet){
-		int n = Packet.ReadIntAt(0);
+		int type = Packet.ReadIntAt(0);
 		int numUser = Packet.ReadInt();
-		RankingController.instance.UpdateRank(numUser,n);
+		RankingController.instance.UpdateRank(numUser,type);
 		Debug.Log("numuser = "+numUser);
 		GameObject item;
-		if(n == 0){
+		if(type == 0){
 			item = RankingController.instance.WorldRank;
 		}else{
 			item = RankingController.instance.CountryRank;

@@ -50,11 +50,11 @@ public class ClientController : MonoBehaviour
         }
         else
         {
-            StartCoroutine(isDownloading(GameClient.Avatar));
+            StartCoroutine(DownloadAvatar(GameClient.Avatar));
         }
     }
 
-    public void UpdateInfo1(int avatarId,int titleId,string realName, string countryCode, string avatarUrl) {
+    public void UpdateInfo(int avatarId,int titleId,string realName, string countryCode, string avatarUrl) {
         // A download still running for the earlier info must not overwrite this avatar.
         StopAllCoroutines();
         imgKhung.sprite = listKhungs[titleId];
@@ -77,7 +77,7 @@ public class ClientController : MonoBehaviour
         }
         else
         {
-            StartCoroutine(isDownloading(avatarUrl));
+            StartCoroutine(DownloadAvatar(avatarUrl));
         }
     }
     public void SetImageAva(int Id) {
@@ -88,7 +88,7 @@ public class ClientController : MonoBehaviour
     /// <summary>
     /// Runs as a coroutine on this object; the avatar is replaced only after the download finishes.
     /// </summary>
-    IEnumerator isDownloading(string url)
+    IEnumerator DownloadAvatar(string url)
     {
 
         WWW www = new WWW(url);

@@ -8,7 +8,7 @@ public class CreateGameController : MonoBehaviour
     public GameObject[] clients;
     public GameObject ButtonCancel;
     public Text TimeWaits;
-    private float i;
+    private float avatarIndex;
     public bool waitOpponent = true;
     private float timeRun;
     private bool isRun;
@@ -33,17 +33,17 @@ public class CreateGameController : MonoBehaviour
     {
         if (waitOpponent)
         {
-            // i cycles upward at 10 per second and wraps after passing 4, so the avatar index runs
-            // 0 to 4 about twice a second at normal frame rates.
-            if (i <= 4)
+            // avatarIndex cycles upward at 10 per second and wraps after passing 4, so the avatar
+            // shown runs 0 to 4 about twice a second at normal frame rates.
+            if (avatarIndex <= 4)
             {
-                i += Time.deltaTime * 10;
+                avatarIndex += Time.deltaTime * 10;
             }
             else
             {
-                i = 0;
+                avatarIndex = 0;
             }
-            clients[1].GetComponent<ClientController>().SetImageAva(Mathf.FloorToInt(i));
+            clients[1].GetComponent<ClientController>().SetImageAva(Mathf.FloorToInt(avatarIndex));
         }
         if (isRun == true)
         {
@@ -60,10 +60,10 @@ public class CreateGameController : MonoBehaviour
     public void Show()
     {
         SoundController.instance.PlaySoundFoul();
-        clients[1].GetComponent<ClientController>().UpdateInfo1(0, 0, string.Empty, string.Empty, string.Empty);
+        clients[1].GetComponent<ClientController>().UpdateInfo(0, 0, string.Empty, string.Empty, string.Empty);
         waitOpponent = true;
         ButtonCancel.SetActive(true);
-        clients[0].GetComponent<ClientController>().UpdateInfo1(CLobby.Instance.Me.AvatarId, CLobby.Instance.Me.TitleId, CLobby.Instance.Me.RealName, CLobby.Instance.Me.CountryCode, CLobby.Instance.Me.Avatar);
+        clients[0].GetComponent<ClientController>().UpdateInfo(CLobby.Instance.Me.AvatarId, CLobby.Instance.Me.TitleId, CLobby.Instance.Me.RealName, CLobby.Instance.Me.CountryCode, CLobby.Instance.Me.Avatar);
     }
     public void OnButtonCancel()
     {

@@ -161,7 +161,7 @@ public class GamePlayController : MonoBehaviour
 
     public void ResetData()
     {
-        CGui.Instance.ShowPopupEndGame1();
+        CGui.Instance.PreparePopupEndGame();
         LineWin.transform.localPosition = new Vector3(564, 122, 0);
         for (int i = 0; i < BoardController.cell; i++)
         {
@@ -244,9 +244,9 @@ public class GamePlayController : MonoBehaviour
     /// </summary>
     public IEnumerator Waits(float time)
     {
-        CGui.Instance.ShowPopupEndGame1();
+        CGui.Instance.PreparePopupEndGame();
         PopupEndGameController.instance.timeRematch = 21;
-        PopupEndGameController.instance.AutoRematch1();
+        PopupEndGameController.instance.StartAutoRematch();
         yield return new WaitForSeconds(time);
         CGui.Instance.ShowPopupEndGame();
     }

@@ -81,7 +81,7 @@ public class PopupEndGameController : MonoBehaviour {
         CloneClient(GamePlayController.Instance.ClientList[0], player1, 0.8f);
         CloneClient(GamePlayController.Instance.ClientList[1], player2, 0.8f);
     }
-    public void AutoRematch1() {
+    public void StartAutoRematch() {
         StartCoroutine(AutoRematch());
     }
     /// <summary>

@@ -31,7 +31,7 @@ public class PopupProfileController : MonoBehaviour
     /// </summary>
     public void Show(CGameClient client)
     {
-        Profile.GetComponent<ProfileController>().UpdateInfo1(client);
+        Profile.GetComponent<ProfileController>().UpdateInfo(client);
     }
 
     public void ClosePopup()

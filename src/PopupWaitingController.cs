@@ -38,10 +38,10 @@ public class PopupWaitingController : MonoBehaviour
     /// <summary>
     /// Show and Hide toggle the object directly, without the EffectPopup animation.
     /// </summary>
-    public void Show(string Text1)
+    public void Show(string Content)
     {
         gameObject.SetActive(true);
-        TextContent.text = Text1;
+        TextContent.text = Content;
     }
 
     public void Hide()

@@ -53,13 +53,13 @@ public class ProfileController : MonoBehaviour
         }
         else
         {
-            StartCoroutine(isDownloading(CLobby.Instance.Me.Avatar));
+            StartCoroutine(DownloadAvatar(CLobby.Instance.Me.Avatar));
         }
         // TitleId must be a valid index into Khung, or this throws.
         ImageKhung.sprite = Khung[CLobby.Instance.Me.TitleId];
     }
 
-    public void UpdateInfo1(CGameClient GameClient)
+    public void UpdateInfo(CGameClient GameClient)
     {
         ImageKhung.sprite = Khung[GameClient.TitleId];
         TextName.GetComponent<Text>().text = GameClient.RealName;
@@ -76,7 +76,7 @@ public class ProfileController : MonoBehaviour
         }
         else
         {
-            StartCoroutine(isDownloading(GameClient.Avatar));
+            StartCoroutine(DownloadAvatar(GameClient.Avatar));
         }
     }
 
@@ -84,7 +84,7 @@ public class ProfileController : MonoBehaviour
     /// The sprite is applied only when the download finishes. If several downloads are running, the
     /// last one to finish sets the avatar.
     /// </summary>
-    IEnumerator isDownloading(string url)
+    IEnumerator DownloadAvatar(string url)
     {
         WWW www = new WWW(url);
         yield return www;

@@ -44,14 +44,14 @@ public class QuestController : MonoBehaviour
 
     public void Show()
     {
-        DestroyAllRecents(DailyContent);
-        DestroyAllRecents(LifeTimeContent);
+        DestroyAllItems(DailyContent);
+        DestroyAllItems(LifeTimeContent);
         ListCheck.RemoveRange(0, ListCheck.Count);
         ListNoCheck.RemoveRange(0, ListNoCheck.Count);
         // Destroy is deferred to the end of the frame, so the old dots still count in the log
         // below.
-        DestroyAllRecents(DailyQuest.transform.Find("Focus").gameObject);
-        DestroyAllRecents(LifeTimeQuest.transform.Find("Focus").gameObject);
+        DestroyAllItems(DailyQuest.transform.Find("Focus").gameObject);
+        DestroyAllItems(LifeTimeQuest.transform.Find("Focus").gameObject);
        Debug.Log(DailyQuest.transform.Find("Focus").childCount);
         // The ImageBox x scale holds the tab state: 1 is daily, -1 is lifetime.
         if (ChooseTab.transform.Find("ImageBox").localScale.x == 1)
@@ -84,8 +84,8 @@ public class QuestController : MonoBehaviour
             return;
         }
         SoundController.instance.PlaySoundClick();
-        DestroyAllRecents(LifeTimeContent);
-        DestroyAllRecents(LifeTimeQuest.transform.Find("Focus").gameObject);
+        DestroyAllItems(LifeTimeContent);
+        DestroyAllItems(LifeTimeQuest.transform.Find("Focus").gameObject);
         DailyQuest.SetActive(true);
         LifeTimeQuest.SetActive(false);
         ListCheck.RemoveRange(0, ListCheck.Count);
@@ -106,8 +106,8 @@ public class QuestController : MonoBehaviour
             return;
         }
         SoundController.instance.PlaySoundClick();
-        DestroyAllRecents(DailyContent);
-        DestroyAllRecents(DailyQuest.transform.Find("Focus").gameObject);
+        DestroyAllItems(DailyContent);
+        DestroyAllItems(DailyQuest.transform.Find("Focus").gameObject);
         ListCheck.RemoveRange(0, ListCheck.Count);
         ListNoCheck.RemoveRange(0, ListNoCheck.Count);
         DailyQuest.SetActive(false);
@@ -243,7 +243,7 @@ public class QuestController : MonoBehaviour
         }
     }
 
-    public void DestroyAllRecents(GameObject Content)
+    public void DestroyAllItems(GameObject Content)
     {
         foreach (Transform child in Content.transform)
         {

@@ -21,8 +21,8 @@ public class RankingController : MonoBehaviour
     public void Show()
     {
         UpdateProfile();
-        DestroyAllRecents(WorldRank);
-        DestroyAllRecents(CountryRank);
+        DestroyAllItems(WorldRank);
+        DestroyAllItems(CountryRank);
         // The ImageBox x scale holds the tab state: 1 is world (type 0), -1 is country (type 1).
         if (ChooseTab.transform.Find("ImageBox").localScale.x == 1)
         {
@@ -75,7 +75,7 @@ public class RankingController : MonoBehaviour
             return;
         }
         SoundController.instance.PlaySoundClick();
-        DestroyAllRecents(CountryRank);
+        DestroyAllItems(CountryRank);
         World.SetActive(true);
         Country.SetActive(false);
         CPacketHandler.Instance.RequestTopUsers(0);
@@ -93,7 +93,7 @@ public class RankingController : MonoBehaviour
             return;
         }
         SoundController.instance.PlaySoundClick();
-        DestroyAllRecents(WorldRank);
+        DestroyAllItems(WorldRank);
         World.SetActive(false);
         Country.SetActive(true);
         CPacketHandler.Instance.RequestTopUsers(1);
@@ -154,7 +154,7 @@ public class RankingController : MonoBehaviour
         item.transform.Find("TextAddScore").GetComponent<Text>().text = gold;
     }
 
-    public void DestroyAllRecents(GameObject Content)
+    public void DestroyAllItems(GameObject Content)
     {
         foreach (Transform child in Content.transform)
         {
