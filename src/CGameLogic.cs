@@ -68,8 +68,6 @@ public class CGameLogic
             MaxClient =2;
         this.GameId = -1;
         this.GameMode = GameMode;
-        // Assigns IsLock to itself, so it keeps whatever value it had.
-        this.IsLock = IsLock;
         this.GoldBet = GoldBet;
 
         // The ChickenBet and NumChicken arguments are ignored and both fields are set to 0.
