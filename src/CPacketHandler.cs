@@ -1054,9 +1054,6 @@ public class CPacketHandler
 			CLobby.Instance.Me.ExpNext = ExpNext;
 			CLobby.Instance.Me.TitleName = TitleName;
 			CLobby.Instance.Me.ExpPre = ExpPre;
-			if(Avatar != string.Empty){
-				CLobby.Instance.Me.Avatar = Avatar;
-			}
 			CGlobal.ClientStage = CCommon.CS_LOBBY;
 			if (!CGlobal.IsTournament) {
 				CGui.Instance.ShowMain();
